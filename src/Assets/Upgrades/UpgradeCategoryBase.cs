@@ -1,0 +1,12 @@
+namespace Assets.Upgrades
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Empty base type with no members.
+    /// </summary>
+    public abstract class UpgradeCategoryBase : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.Upgrades
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Marker component with no behaviour of its own.
+    /// </summary>
+    public class UpgradeGameObject : MonoBehaviour
+    {       
+    }
+}

@@ -1,0 +1,76 @@
+using Assets;
+using Assets.Enum;
+using Assets.GameBase;
+using MonsterLove.StateMachine;
+using UnityEngine;
+using UnityEngine.Events;
+
+
+/// <summary>
+/// Switches background music on game-state changes and raises the driving music pitch during
+/// invincibility.
+/// </summary>
+public class MusicController : MonoBehaviour, IGameStateDependent
+{
+    public AudioSource Start;
+    public AudioSource Driving;
+    public AudioSource Fighting;
+    public AudioSource GameOver;
+
+
+    private StateMachine<GameState> _gameFsm;
+
+    public void Bind(StateMachine<GameState> GameFsm)
+    {
+        _gameFsm = GameFsm;
+        // Subscribed once per Bind; binding twice would add the handler twice.
+        _gameFsm.Changed += _gameFsm_Changed;
+        Events.AddListener(this,EventEnum.PickupInvincible, ChangeDrivingMusicPitch);
+    }
+
+    void ChangeDrivingMusicPitch(object obj)
+    {
+        Driving.pitch = 1.2f;
+        // Pitch returns to normal after 7 seconds; a second pickup within that time schedules
+        // another reset, so the first reset can end it early.
+        Invoke("ChangeDrivingMusicBack", 7 );
+        
+    }
+
+    void ChangeDrivingMusicBack()
+    {
+        Driving.pitch = 1f;
+    }
+
+    private void _gameFsm_Changed(GameState obj)
+    {
+        switch (obj)
+        {
+            case GameState.Accelerating:
+                StopOtherMusics();
+                
+                break;
+            case GameState.Driving:
+                StopOtherMusics();
+                
+                break;
+            case GameState.Fighting:
+                StopOtherMusics();
+                
+                break;
+            case GameState.Crashing:
+                StopOtherMusics();
+                
+                break;
+        }
+    }
+
+    private void StopOtherMusics()
+    {
+        // All four sources stop on each handled state change; nothing here starts a new one.
+        Start.Stop();
+        Driving.Stop();
+        Fighting.Stop();
+        GameOver.Stop();
+    }
+}

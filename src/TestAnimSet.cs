@@ -1,0 +1,25 @@
+using Assets.Enum;
+using UnityEngine;
+
+public class TestAnimSet : MonoBehaviour
+{
+    public WeaponAnimation WeaponType;
+    public bool Chrouch;
+    public float HeadHorizontal;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Parameter names must match the Animator controller's exactly, or the values are not
+        // applied.
+        Animator a = GetComponent<Animator>();
+        a.SetInteger("WeaponType_int", (int)WeaponType);
+        a.SetBool("Crouch_b", Chrouch);
+        a.SetFloat("Head_Horizontal_f", HeadHorizontal);
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -100,7 +100,7 @@ public class CarDriverzBehavior : MonoBehaviour
             // The death event's gender comes from the skin id containing "Female", and the match
             // is case-sensitive.
             var female = id.Contains("Female");
-            Events.Post(this, female ? EventEnum.DieFemale : EventEnum.DieMale);
+            Events.Post(this, female ? EventEnum.DriverFlyingFemale : EventEnum.DriverFlyingMale);
             yield return new WaitForSeconds(0.2f);
 
             index++;

@@ -48,6 +48,9 @@ public class CarEngineSound : MonoBehaviour
     {
         if (_playing)
         {
+            var index = Mathf.Clamp((int)(_car.Speed / SpeedDivider), 0, _maxClipIndex - 1);
+            if (index != _clipIndex || !_source.isPlaying) ChangeClip(index);
+            ChangeMusicPitch(_car.Speed);
         }
     }
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using Assets.Enum;
 using UnityEngine.Serialization;
 using Assets.Scripts.Enum;
-using Assets.Scripts.Managers;
 
 /// <summary>
 /// Buffers the latest direction and releases at most one command every OneInputPer seconds.

@@ -1,7 +1,5 @@
 using Assets;
 using Assets.Config;
-using Assets.Scripts.Com;
-using GameAnalyticsSDK;
 using UnityEngine;
 
 

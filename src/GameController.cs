@@ -66,7 +66,7 @@ public class GameController : MonoBehaviour
     {
         // The first-play dialog opens only in the Init state; closing it starts the car
         // accelerating.
-        if (btn == Assets.Scripts.Enum.ButtonEnum.Start && _fsm.State==GameState.Init)
+        if (btn == Assets.Scripts.Enum.ButtonEnum.Start && _fsm.State==GameState.Start)
         {
             DialogBehaviour menu = DialogController.Instance.Show(DialogEnum.FirstPlay, StartGame);
         }

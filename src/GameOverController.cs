@@ -4,19 +4,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets;
 using Assets.GameBase;
-using Assets.Scripts.Ads;
 using Assets.Scripts.Game;
 using Assets.Scripts.Misc;
 using Assets.Scripts.Rewards;
-using CreativeSpore.SmartColliders;
-using MonsterLove.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using UnityEngine.Analytics;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.UI;
 
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CreativeSpore.SmartColliders;
 using UnityEngine;
 using Pathfinding;
 using UnityEngine.SceneManagement;
@@ -28,6 +27,8 @@ public class InitSceneController : MonoBehaviour
     {
         AstarPath = astar;
         Car = car;
+        foreach (var driver in car.GetComponent<Assets.Scripts.Car.ICarController>().GetDriverz())
+            if (driver != null) _drivers.Add(driver);
     }
 
 
@@ -50,5 +51,13 @@ public class InitSceneController : MonoBehaviour
             ++i;
         }
 
+    }
+
+    // Each driver plays its leaving animation a moment longer than the one before; the last one
+    // hands them all back to the car, which takes them in (HideDriverz).
+    private System.Collections.IEnumerator RemoveDriver(int index)
+    {
+        yield return new WaitForSeconds(0.25f * (index + 1));
+        if (index == _drivers.Count - 1) Car.GetComponent<Assets.Scripts.Car.ICarController>().ShowDrivers(false, false);
     }
 }

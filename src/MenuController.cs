@@ -4,15 +4,11 @@ using Assets._syriLor;
 using Assets.Scripts.Rewards;
 using Assets.Scripts.Misc;
 using I2.Loc;
-using LayerLab.Tutorial;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.UI;
-using VoxelBusters.Utility;
-using VoxelBusters.Utility.Demo;
 
 /// <summary>
 /// Menu dialog shared across scenes: navigation, game-services sign-in, reset and quit.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.cameraPath.code;
 using DG.Tweening;
 
 public class PrizeCamera : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Enum;
-using Assets.Scripts.GameObjects;
 
 public class PrizeListCamera : MonoBehaviour {
 

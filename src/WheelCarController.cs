@@ -1,10 +1,7 @@
 using Assets;
 using Assets.Scripts.Car;
-using Assets.Scripts.Car.Ui;
 using Assets.Scripts.Enum;
-using Assets.Scripts.Managers;
 using Assets.Scripts.Misc;
-using Assets.Scripts.Runner;
 using UnityEngine;
 
 using MonsterLove.StateMachine;

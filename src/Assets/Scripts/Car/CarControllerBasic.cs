@@ -4,7 +4,6 @@ using MonsterLove.StateMachine;
 using Assets.Enum;
 using DG.Tweening;
 using Assets.Scripts.Car;
-using Assets.Scripts.GameObjects;
 
 namespace Assets.Scripts.Car
 {
@@ -38,7 +37,7 @@ namespace Assets.Scripts.Car
 
         #region Events
 
-        public event CarCollisionBehavior.Collided OnCollided;
+        public event Collided OnCollided;
         #endregion
 
         void ICarController.ShowDrivers(bool visible, bool waiting)
@@ -259,12 +258,12 @@ namespace Assets.Scripts.Car
                 Fsm.ChangeState(CarState.Braking);
             }
 
-            if (collisionType == CollideableProp.CollisionTypeEnum.SlowDown || collisionType == CollideableProp.CollisionTypeEnum.Zombie)
+            if (collisionType == CollideableProp.CollisionTypeEnum.Obstacle || collisionType == CollideableProp.CollisionTypeEnum.Zombie)
             {
                 _drivingBehavior.HitObstacle(3f);
             }
 
-            if (collisionType == CollideableProp.CollisionTypeEnum.SlowDown)
+            if (collisionType == CollideableProp.CollisionTypeEnum.Obstacle)
             {
                 Events.Post(this, EventEnum.HitObstacle);
             }

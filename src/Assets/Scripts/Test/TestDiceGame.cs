@@ -3,7 +3,6 @@ using Assets.Scripts.Misc;
 using TMPro;
 using UnityEngine;
 using Assets.Scripts.Rewards;
-using UnityEngine.SocialPlatforms.Impl;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 

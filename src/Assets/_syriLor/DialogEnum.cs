@@ -1,0 +1,11 @@
+namespace Assets._syriLor
+{
+    public enum DialogEnum
+    {
+        FirstPlay,
+        FirstUpgrades,
+        SwipeRight,
+        SwipeUp,
+        MainMenu
+    }
+}

@@ -113,6 +113,7 @@ namespace Player
             {
                 var data = new PointerEventData(null) { position = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(target.transform.position) : Vector2.zero };
                 foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+                EngineHost.Frame();
                 foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
                 foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
             }

@@ -22,7 +22,7 @@ public class CarCollisionBehavior : MonoBehaviour {
     private Rigidbody _rb;
     private WheelBehaviour[] _wheels;
     private bool _crashed = false;
-    private CarControllerBasic _controller;
+    private ICarController _controller;
     private Vector3 _expPoint;
     private float _expRadius;
 
@@ -47,7 +47,7 @@ public class CarCollisionBehavior : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        _controller = GetComponent<CarControllerBasic>();
+        _controller = GetComponent<ICarController>();
         _maxHealth = Health;
         _rb = GetComponent<Rigidbody>();
         _engineSmokeVelocity = EngineSmoke.velocityOverLifetime;
@@ -94,6 +94,8 @@ public class CarCollisionBehavior : MonoBehaviour {
     }
 
     void RegisterCollision(GameObject go, Vector3 contactPoint){
+        var letter = go.GetComponent<CollideableLetter>();
+        if (letter != null) letter.HitByCar();
         var col = go.GetComponent<CollideableProp>();
 
         if (col == null) {

@@ -33,6 +33,7 @@ public class CarController : MonoBehaviour {
     void ProcessInputs() {
         if (_inputBehavior.IsDirty) {
             _drivingBehavior.SwitchLane(_inputBehavior.CurrentDirection);
+            _inputBehavior.ResetDirtyFlag();
         }
     }   
 }

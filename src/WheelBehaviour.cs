@@ -82,6 +82,7 @@ public class WheelBehaviour : MonoBehaviour
 
     private void StartSmoke()
     {
+        PrepareSmoke();
         _tireSmoke.Play();
         // First fade step comes after 0.5 s and repeats every 0.5 s. With a rate of 10 and a
         // reduction of 1, the smoke lasts 5 s.

@@ -189,7 +189,7 @@ namespace Player
             var warehouse = Scenes.Obj("WarehouseController", world).Add<WarehouseController>(
                 "StopLine", stopLine.GetComponent<CollideableProp>(), "StopLineOffset", -10f);
 
-            var blocks = Scenes.Obj("BlockConstructor", world).Add<BlockConstructor>("Difficulty", 3, "MaxDifficulty", 10,
+            var blocks = Scenes.Obj("BlockConstructor", world).Add<BlockConstructor>("Difficulty", 5, "MaxDifficulty", 10,
                 "IncreaseDifficultyEachBlock", 2, "WarehouseEachBlock", 5, "LaneChangeEachBlock", 5, "WarehouseContr", warehouse,
                 "RoadBlocks", roadRepeater, "BuildingBlocks", buildingRepeater, "Obstacles", placer,
                 "PlaceObstacles", true, "PlaceWarehouses", true, "ChangeLanes", true);
@@ -250,7 +250,7 @@ namespace Player
             MeshBox(barrier, new Vector3(6f, 1f, 0.5f));
             Mover(barrier, new Vector3(10f, 6f, 0f), 3f);
             for (int i = 0; i < 2; i++)
-                StartZombie(i, CarStart + new Vector3(i == 0 ? -1.5f : 1.5f, 0f, 40f + 6f * i));
+                StartZombie(i, CarStart + new Vector3(i == 0 ? -0.4f : 0.4f, 0f, 40f + 6f * i));
         }
 
         static int CharPrewarm(CharType type)
@@ -305,7 +305,8 @@ namespace Player
             return list.ToArray();
         }
 
-        static PrefabList BuildPrefabList(GameObject go, GamePrefabs p)
+        /// <summary>The scene's PrefabList: every prefab the code reaches through PrefabList.Instance.</summary>
+        public static PrefabList BuildPrefabList(GameObject go, GamePrefabs p)
         {
             return go.Add<PrefabList>(
                 "Buildings", p.Themes.SelectMany(t => t.Buildings).ToArray(),
@@ -397,7 +398,7 @@ namespace Player
 
             // The run's HUD: one element per UiValueType, its text named as the value
             var hud = Ui.Panel("HUD", canvasGo);
-            Visibility(hud, accelerating: true, driving: true, fighting: true, stopped: true, crashing: true, menu: true);
+            Visibility(hud, accelerating: true, driving: true, fighting: true, stopped: true, crashing: true);
             var fightHud = Ui.Panel("FightHUD", canvasGo);
             Visibility(fightHud, fighting: true);
             var flash = Sprite.Create("HudFlash");
@@ -851,7 +852,7 @@ namespace Player
                     new Vector3((leftSide ? -1f : 1f) * s.Size.x / 2f, 0.4f, (front ? 1f : -1f) * s.Size.z * 0.35f));
                 GameScene.MeshBox(wheel, new Vector3(0.3f, 0.8f, 0.8f));
                 wheel.Add<WheelBehaviour>("RotationSpeed", 1f, "RotateDuringDriving", true, "Radius", 0.4f,
-                    "SmokeOnAcceleration", !front, "SmokeReductionRate", 2f);
+                    "SmokeOnAcceleration", true, "SmokeReductionRate", 2f);
             }
 
             var upgrades = new List<CarUpgradeConfig>();

@@ -53,8 +53,6 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static string version { get { return "1.0"; } }
-        public static string productName { get { return "Last DriverZ"; } }
-        public static string identifier { get { return "com.SELMEREN.LastDriverZ"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isMobilePlatform { get { return false; } }
         public static bool isEditor { get { return false; } }

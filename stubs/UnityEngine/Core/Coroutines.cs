@@ -16,6 +16,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal double m_waitUntil;
+        internal long m_seq;
         internal int m_yieldFrame;
         internal bool m_done;
 
@@ -65,7 +66,7 @@ namespace UnityEngine
                 }
                 m_wait = y;
                 m_yieldFrame = EngineHost.s_frameCount;
-                if (y is WaitForSeconds) m_waitUntil = EngineHost.s_time + ((WaitForSeconds)y).m_Seconds;
+                if (y is WaitForSeconds) { m_waitUntil = EngineHost.s_time + ((WaitForSeconds)y).m_Seconds; m_seq = ++EngineHost.s_seq; }
                 return;
             }
         }

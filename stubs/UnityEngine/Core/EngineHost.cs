@@ -20,6 +20,7 @@ namespace UnityEngine
             public double Time;
             public double Repeat;
             public bool Cancelled;
+            public long Seq;
         }
 
         internal sealed class SceneEntry
@@ -42,6 +43,7 @@ namespace UnityEngine
         internal static double s_time, s_fixedTime, s_unscaledTime, s_levelLoadTime;
         internal static float s_deltaTime, s_unscaledDeltaTime, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
         internal static int s_frameCount;
+        internal static long s_seq;
         internal static bool s_inFixedStep, s_building;
         internal static int s_activeScene = -1, s_pendingLoad = -1;
         internal static bool s_quit;
@@ -403,7 +405,7 @@ namespace UnityEngine
         // ---- invokes ----
         internal static void AddInvoke(MonoBehaviour target, string name, float time, float repeat)
         {
-            s_invokes.Add(new Invocation { Target = target, Name = name, Time = s_time + Math.Max(0f, time), Repeat = repeat });
+            s_invokes.Add(new Invocation { Target = target, Name = name, Time = s_time + Math.Max(0f, time), Repeat = repeat, Seq = ++s_seq });
         }
 
         static void RunInvokes()
@@ -412,7 +414,10 @@ namespace UnityEngine
             {
                 if (i.Cancelled || i.Time > s_time + 1e-6) continue;
                 if (i.Target.m_destroyed) { i.Cancelled = true; continue; }
-                if (i.Repeat > 0) i.Time += i.Repeat;
+                // Like the engine's delayed calls: coroutines waiting for seconds that fell due first (or at once, set earlier) go first.
+                foreach (var co in s_coroutines.ToArray())
+                    if (!co.m_done && co.m_wait is WaitForSeconds && co.IsReady(0) && (co.m_waitUntil < i.Time || co.m_waitUntil == i.Time && co.m_seq < i.Seq)) co.Step();
+                if (i.Repeat > 0) { i.Time += i.Repeat; i.Seq = ++s_seq; }
                 else i.Cancelled = true;
                 var m = FindMethod(i.Target.GetType(), i.Name, 0);
                 if (m == null)

@@ -23,6 +23,7 @@ public class PrizeListGenerator : MonoBehaviour
 
 	void Start ()
 	{
+		GenerateList ();
 	}
 
 	public void SetActive (int number)

@@ -51,7 +51,8 @@ public class UiController : MonoBehaviour
     }
 
     public void SetUiComponentVisibility(Assets.Enum.GameState state) {        
-        
+        _uiElementVisibilities = Canvas.GetComponentsInChildren<UiElementVisibility>(true);
+        foreach (var v in _uiElementVisibilities) v.SetVisibility(state);
     }
 
     public void ClickMenu() {

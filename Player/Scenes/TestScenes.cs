@@ -213,7 +213,7 @@ namespace Player
             car.Add<CarInputBehavior>("OneInputPer", 0.25f);
             car.Add<CarCrashBehavior>();
             car.Add<CarController>();
-            Box("Coin", new Vector3(0f, 1f, 15f), new Vector3(0.8f, 0.8f, 0.2f)).Add<CollideableProp>(
+            Box("Coin", new Vector3(-2f, 1f, 15f), new Vector3(0.8f, 0.8f, 0.2f)).Add<CollideableProp>(
                 "CollisionType", CollideableProp.CollisionTypeEnum.Coin, "CollisionEffect", CollideableProp.CollisionEffectEnum.Pickup);
             Box("Wall", new Vector3(0f, 2f, 40f), new Vector3(20f, 4f, 1f));
             Ui.Button("Start", Canvas(true), car.GetComponent<CarDrivingBehavior>(), "StartDriving");

@@ -51,10 +51,10 @@ namespace Game.Tests
         [Fact]
         public void AddStatisticsMergesRunAsGameOverReadsIt()
         {
-            var totals = new Statistics { CreditsCollected = 200, CurrentCredits = 150, TimesPlayed = 3, MetersDrivenTotal = 5000, MetersDrivenMax = 2000, ZombiesTotal = 40, ZombiesMax = 12, RewardProgress = 90, FightDifficulty = 1.2f };
+            var totals = new Statistics { CreditsCollected = 200, CurrentCredits = 150, TimesPlayed = 3, MetersDrivenTotal = 5000, MetersDrivenMax = 2000, ZombiesTotal = 40, ZombiesMax = 12, RewardProgress = 85, FightDifficulty = 1.2f };
             var run = new Statistics { CreditsCollected = 15, TimesPlayed = 1, MetersDrivenTotal = 2500, MetersDrivenMax = 2500, ZombiesTotal = 5, ZombiesMax = 5, FightDifficulty = 0.8f };
             totals.AddStatistics(run);
-            Assert.Equal((215, 165, 4, 45, 105), (totals.CreditsCollected, totals.CurrentCredits, totals.TimesPlayed, totals.ZombiesTotal, totals.RewardProgress));
+            Assert.Equal((215, 165, 4, 45, 100), (totals.CreditsCollected, totals.CurrentCredits, totals.TimesPlayed, totals.ZombiesTotal, totals.RewardProgress));
             // The run set the best distance (GameOverController's ratio is 1), not the most kills.
             Assert.Equal((7500f, 2500f, 12, 0.8f), (totals.MetersDrivenTotal, totals.MetersDrivenMax, totals.ZombiesMax, totals.FightDifficulty));
             Assert.True(totals.RewardTargetReached);

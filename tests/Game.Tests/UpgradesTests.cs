@@ -73,10 +73,11 @@ namespace Game.Tests
             Assert.Equal("10", Host.Text("Credits"));
             Assert.Equal("Level 2/4", Host.Text("Level"));
             Assert.True(Find<UpgradeEffectsBehaviour>().UnlockEffect.isPlaying);
-            Assert.True(Host.Find("Armor").Count == 1);
+            Assert.Single(Host.Find("Armor"));
             Assert.Contains("\"Level\": 2", System.IO.File.ReadAllText(System.IO.Path.Combine(DataPath, "savegame.json")));
 
-            Run("click Upgrade", "wait 3");
+            Run("wait 4", "click Upgrade", "wait 0.5");
+            Assert.True(Shows("not enough"));
             Assert.Equal("10", Host.Text("Credits"));
             Assert.Equal(0, Item(UpgradeItemType.Car, Classic).Parts);
             Assert.Equal(2, Item(UpgradeItemType.Car, Classic).Level);
@@ -91,25 +92,22 @@ namespace Game.Tests
             Assert.Equal("SA_Veh_MuscleCar", Save.GetActiveItems(UpgradeItemType.Car).Single().Id);
             var car = Host.Find("SA_Veh_MuscleCar").Single().transform;
             float z = car.position.z;
-            Run("click Start", "wait 4");
-            Assert.True(car.position.z > z + 5f);
+            Run("click Start", "click Close", "wait 4");
+            Assert.True(car.position.z > z + 20f);
         }
 
         [Fact]
         public void CrateCountsDownThenOpensIntoParts()
         {
-            Prepare(s =>
-            {
-                s.Crates.Add(new Crate(ChestSize.Small));
-                s.Crates[0].Set("UnlockTime", DateTime.Now.AddSeconds(2));
-            });
+            Prepare(s => s.Crates.Add(new Crate(ChestSize.Small)));
             Start("upgrades", "key DownArrow");
             Assert.Equal("Small bag", Host.Text("Title"));
-            Assert.Matches("00<size=-15>h</size>00<size=-15>m</size>0[12]<size=-15>s</size>", Host.Text("Parts"));
+            Assert.Matches("00<size=-15>h</size>(09<size=-15>m</size>59|10<size=-15>m</size>00)<size=-15>s</size>", Host.Text("Parts"));
             Assert.Empty(Host.Find("Action"));
 
-            Run("wait 2.5");
-            Assert.Contains("00<size=-15>s", Host.Text("Parts"));
+            Save.Crates[0].Set("UnlockTime", DateTime.Now);
+            Run("wait 2");
+            Assert.Contains("00<size=-15>m</size>00<size=-15>s", Host.Text("Parts"));
             Run("click Action");
             Assert.Empty(Host.Find("Buttons"));
             Run("wait 8");
@@ -151,20 +149,17 @@ namespace Game.Tests
         [Fact]
         public void CrateListCountsDownAndOpens()
         {
-            Prepare(s =>
-            {
-                s.Crates.Add(new Crate(ChestSize.Small));
-                s.Crates[0].Set("UnlockTime", DateTime.Now.AddSeconds(2));
-            });
+            Prepare(s => s.Crates.Add(new Crate(ChestSize.Small)));
             Start("crates");
-            Assert.Matches("00:00:0[12]", Host.Text("CrateTime"));
+            Assert.Matches("00:(09:59|10:00)", Host.Text("CrateTime"));
+            Assert.True(Find<CrateListItemController>().ProgressBar.fillAmount < 0.01f);
             Assert.Empty(Host.Find("Open"));
-            Run("wait 2.5");
+            Save.Crates[0].Set("UnlockTime", DateTime.Now);
+            Run("wait 1");
             Assert.Equal("00:00:00", Host.Text("CrateTime"));
             Assert.Equal(1f, Find<CrateListItemController>().ProgressBar.fillAmount);
-            var output = Run("click Open", "click SmallChest");
-            Assert.Equal(3, output.Split('\n').Count(l => l.StartsWith("SA_")));
-            Assert.Contains("Chest: Small Contents: 3", output);
+            Assert.Equal(3, Run("click Open").Split('\n').Count(l => l.StartsWith("SA_")));
+            Assert.Contains("Chest: Small Contents: 3", Run("click SmallChest"));
         }
 
         [Fact]

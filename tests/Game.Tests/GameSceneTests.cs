@@ -1,0 +1,189 @@
+using System.Linq;
+using Assets;
+using Assets.Enum;
+using Assets.Scripts.Car;
+using Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameSceneTests : PlayerTest
+    {
+        internal static ICarController Car { get { return PlaySceneController.Instance.GetCarController(); } }
+        internal static Vector3 CarPos { get { return Car.GameObject.transform.position; } }
+        internal static GameState State { get { return GameController.Instance.Fsm.State; } }
+        static string Hud(string name) { return Host.Text(name); }
+
+        /// <summary>Starts the run through the start screen; the road ahead gets no random obstacles.</summary>
+        internal string Drive(bool warehouses, params string[] commands)
+        {
+            Start("game");
+            var blocks = Find<BlockConstructor>();
+            blocks.PlaceObstacles = false;
+            blocks.PlaceWarehouses = warehouses;
+            return Run("click Start", "click Close") + Run(commands);
+        }
+
+        /// <summary>A prop of the level's set, put on the road that far ahead of the car.</summary>
+        internal static void Place(string prop, float ahead)
+        {
+            var prefab = prop == "Zombie" ? PrefabList.Instance.CharSimple : Resources.LoadAll<GameObject>("Obstacles").First(o => o.name == prop);
+            Object.Instantiate(prefab, CarPos + new Vector3(0f, 0f, ahead), Quaternion.identity);
+        }
+
+        [Fact]
+        public void StartOpensFirstPlayDialogAndClosingItDrivesOff()
+        {
+            Start("game", "wait 3");
+            Assert.StartsWith("The dead walk the roads.", Hud("IntroText"));
+            var waiting = Car.GetDriverz().ToArray();
+            Assert.True(waiting.Length > 0 && waiting.All(d => d != null && d.activeInHierarchy));
+            Run("click Start");
+            Assert.NotNull(Hud("FirstPlayText"));
+            Assert.Equal(GameState.Start, State);
+            Assert.Equal(CarState.Waiting, Car.Fsm.State);
+
+            Run("click Close", "wait 4");
+            Assert.Null(Hud("FirstPlayText"));
+            Assert.Equal(GameState.Driving, State);
+            Assert.All(waiting, d => Assert.False(d.activeInHierarchy));
+            Assert.True(CarPos.z > GameScene.CarStart.z + 20f);
+            Assert.Empty(Host.Find("TitleSign"));
+            Assert.Empty(Host.Find("StartBarrier"));
+        }
+
+        [Fact]
+        public void KeysAndButtonsChangeLaneAndRoadIsBuiltAhead()
+        {
+            Drive(false, "wait 1");
+            float x = CarPos.x;
+            Run("key RightArrow", "wait 1");
+            Assert.Equal(x + 0.5f, CarPos.x);
+            Run("click Left", "wait 1", "click Left", "wait 1");
+            Assert.Equal(x - 0.5f, CarPos.x);
+
+            var road = Find<RoadBlockRepeater>();
+            Run("wait 10");
+            Assert.InRange(road.StartPos.z - CarPos.z, 100f, 200f);
+            // What lies behind goes back to its pool: only the blocks near the car are live.
+            Assert.InRange(Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("Road") && t.name.EndsWith("(Clone)") && t.gameObject.activeInHierarchy), 2, 5);
+            int meters = Mathf.FloorToInt(Car.TotalDistance);
+            Assert.Equal(meters, PlaySceneController.Instance.Stats.MetersDrivenTotal);
+            Assert.InRange(int.Parse(Hud("Distance").Split(' ')[0]), meters - 60, meters);
+        }
+
+        [Fact]
+        public void CoinsZombiesAndObstaclesAreCounted()
+        {
+            Drive(false, "wait 0.1");
+            Place("Coin", 8f);
+            Place("Crate", 14f);
+            Place("Zombie", 20f);
+            Run("wait 2");
+            var stats = PlaySceneController.Instance.Stats;
+            Assert.Equal((1, 1), (stats.CreditsCollected, stats.ZombiesTotal));
+            Assert.Equal(8.5f, Car.Damage);
+            Assert.Equal(("1", "9"), (Hud("Credits"), Hud("Health")));
+            Assert.NotEmpty(Host.Find("Ragdoll(Clone)"));
+        }
+
+        [Fact]
+        public void CrashEndsTheRunOnTheGameOverScreen()
+        {
+            Drive(false, "wait 0.1");
+            Place("Coin", 8f);
+            Place("Roadblock", 16f);
+            Place("Roadblock", 24f);
+            Run("wait 2");
+            Assert.Equal(CarState.Crash, Car.Fsm.State);
+            Assert.Equal(GameState.Crashing, State);
+            var stats = PlaySceneController.Instance.Stats;
+            Run("wait 4");
+            Assert.Equal("gameover", SceneManager.GetActiveScene().name);
+            Assert.Equal(1, SaveLoadManager.Load().Statistics.CreditsCollected);
+            Assert.Equal(stats.MetersDrivenTotal, SaveLoadManager.Load().Statistics.MetersDrivenTotal);
+            Assert.True(stats.MetersDrivenTotal > 20f);
+        }
+
+        [Fact]
+        public void MenuPausesTheRunAndClosingResumesIt()
+        {
+            Drive(false, "wait 2");
+            Run("click Menu");
+            Assert.Equal(GameState.Menu, State);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.NotEmpty(Host.Find("Upgrades"));
+            float z = CarPos.z;
+            Run("wait 1");
+            Assert.Equal(z, CarPos.z);
+            Run("click Close", "wait 1");
+            Assert.Equal(GameState.Driving, State);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(CarPos.z > z);
+        }
+
+        [Fact]
+        public void BlockConstructorCountsDifficultyLanesAndWarehouses()
+        {
+            Start("game");
+            var scene = Find<BlockConstructor>();
+            var blocks = Object.Instantiate(scene);
+            var warehouse = blocks.WarehouseContr;
+            int lanesChanged = 0;
+            GameController.Instance.LanesChanged.AddListener(l => lanesChanged = l);
+            var difficulty = new int[16];
+            var warehouseBlocks = new System.Collections.Generic.List<int>();
+            for (int i = 1; i < difficulty.Length; i++)
+            {
+                var before = warehouse.CurrentBlock;
+                blocks.AddBlock(false);
+                difficulty[i] = blocks.Difficulty;
+                if (warehouse.CurrentBlock != before) warehouseBlocks.Add(i);
+            }
+            // Up one after the 5th block, then every 2nd, capped at 10.
+            Assert.Equal(new[] { 5, 5, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 10 }, difficulty.Skip(1));
+            Assert.Equal(new[] { 6, 11 }, warehouseBlocks);
+            Assert.Equal(3, blocks.RoadBlocks.Lanes);
+            Assert.Equal(3, lanesChanged);
+        }
+
+        [Fact]
+        public void DrivingBoundariesPenaliseTheEdgesOfTheRoad()
+        {
+            var b = new GameObject("Bounds").AddComponent<DrivingBoundaries>();
+            b.SetByRoadSize(1);
+            Assert.Equal((3f, 0f, 0f, 2f), (b.GetPenalty(2), b.GetPenalty(5), b.GetPenalty(24), b.GetPenalty(26)));
+            b.SetByRoadSize(2);
+            Assert.Equal((0f, 2f), (b.GetPenalty(26), b.GetPenalty(40)));
+            b.transform.position = new Vector3(3f, 0f, 0f);
+            b.SetByRoadSize(1);
+            Assert.Equal((0f, 5f), (b.GetPenalty(2), b.GetPenalty(26)));
+            // The car keeps off the road's edge: a lane whose penalty is above 5 is not taken.
+            Drive(false, "key LeftArrow 5");
+            Assert.Equal(0f, CarPos.x);
+        }
+
+        [Fact]
+        public void PickupsChangeTheCar()
+        {
+            Drive(false, "wait 0.1");
+            var driving = Car.GameObject.GetComponent<CarBasicDrivingBehavior>();
+            float top = driving.TopSpeed;
+            Place("Invincible", 5f);
+            Place("Crate", 10f);
+            Place("SpeedUp", 15f);
+            Place("Shrink", 20f);
+            Run("wait 2.5");
+            Assert.Equal(10f, Car.Damage);
+            Assert.InRange(driving.TopSpeed - top, 10f, 11f);
+            Assert.True(Car.GameObject.transform.localScale.x < 0.9f);
+            Run("wait 6");
+            Assert.Equal(1f, Car.GameObject.transform.localScale.x);
+            Place("Crate", 30f);
+            Run("wait 2");
+            Assert.Equal(9f, Car.Damage);
+        }
+    }
+}

@@ -18,7 +18,7 @@ public class CarCrashBehavior : MonoBehaviour
             return;
 
         var prop = collision.gameObject.GetComponent<CollideableProp>();
-        if (false)
+        if (prop != null && prop.CollisionEffect == CollideableProp.CollisionEffectEnum.Pickup)
             return;
 
         _crashed = true;

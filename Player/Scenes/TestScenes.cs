@@ -37,12 +37,12 @@ namespace Player
             return cam;
         }
 
-        /// <summary>The canvas with its UiController (CarInputBehavior passes input on only with one), the fight's HUD values and lane buttons.</summary>
-        static GameObject Canvas(bool laneButtons)
+        /// <summary>The canvas with its UiController (CarInputBehavior passes input on only with one), HUD values and lane buttons.</summary>
+        static GameObject Canvas(bool laneButtons, params UiValueType[] hud)
         {
             var go = Obj("Canvas", null, "Canvas");
             go.Add<RectTransform>();
-            go.Add<UiController>("Canvas", go.Add<Canvas>(), "FrequentUpdateElements", new[] { UiValueType.Bullets, UiValueType.Weapon }.Select(t =>
+            go.Add<UiController>("Canvas", go.Add<Canvas>(), "FrequentUpdateElements", hud.Select(t =>
             {
                 var box = Ui.Panel(t + "Box", go);
                 return new FrequentUpdateTextElement { UiElement = Ui.Tmp(t.ToString(), box, "{0}").gameObject, Background = box.Add<Image>(), ValueType = t };
@@ -326,7 +326,7 @@ namespace Player
             // The fight's controller and tap circles, which the fighting types need
             Obj("PrefabList").Add<PrefabList>("TapCircleDriver", p.TapCircleDriver, "TapCircleZombie", p.TapCircleZombie, "TapCircleItem", p.TapCircleItem);
             Obj("FightSceneController").Add<FightSceneController>();
-            var canvas = Canvas(false);
+            var canvas = Canvas(false, UiValueType.Bullets, UiValueType.Weapon);
             var test = Obj("TestController").Add<TestController>();
             foreach (var m in new[] { "ChangeAllToRagdoll", "ChangeAllToSimple", "ChangeAllToAnimatedDriver", "ChangeAllToAnimatedZombie" })
                 Ui.Button(m.Substring(9), canvas, test, m);

@@ -16,18 +16,18 @@ namespace Game.Tests
         internal static GameState State { get { return GameController.Instance.Fsm.State; } }
         static string Hud(string name) { return Host.Text(name); }
 
-        /// <summary>Starts the run through the start screen; the road ahead gets no random obstacles.</summary>
-        internal string Drive(bool warehouses, params string[] commands)
+        /// <summary>Starts the run through the start screen; the road ahead gets no obstacles and no warehouse.</summary>
+        void Drive(params string[] commands)
         {
             Start("game");
             var blocks = Find<BlockConstructor>();
-            blocks.PlaceObstacles = false;
-            blocks.PlaceWarehouses = warehouses;
-            return Run("click Start", "click Close") + Run(commands);
+            blocks.PlaceObstacles = blocks.PlaceWarehouses = false;
+            Run("click Start", "click Close");
+            Run(commands);
         }
 
         /// <summary>A prop of the level's set, put on the road that far ahead of the car.</summary>
-        internal static void Place(string prop, float ahead)
+        static void Place(string prop, float ahead)
         {
             var prefab = prop == "Zombie" ? PrefabList.Instance.CharSimple : Resources.LoadAll<GameObject>("Obstacles").First(o => o.name == prop);
             Object.Instantiate(prefab, CarPos + new Vector3(0f, 0f, ahead), Quaternion.identity);
@@ -57,7 +57,7 @@ namespace Game.Tests
         [Fact]
         public void KeysAndButtonsChangeLaneAndRoadIsBuiltAhead()
         {
-            Drive(false, "wait 1");
+            Drive("wait 1");
             float x = CarPos.x;
             Run("key RightArrow", "wait 1");
             Assert.Equal(x + 0.5f, CarPos.x);
@@ -77,7 +77,7 @@ namespace Game.Tests
         [Fact]
         public void CoinsZombiesAndObstaclesAreCounted()
         {
-            Drive(false, "wait 0.1");
+            Drive("wait 0.1");
             Place("Coin", 8f);
             Place("Crate", 14f);
             Place("Zombie", 20f);
@@ -92,7 +92,7 @@ namespace Game.Tests
         [Fact]
         public void CrashEndsTheRunOnTheGameOverScreen()
         {
-            Drive(false, "wait 0.1");
+            Drive("wait 0.1");
             Place("Coin", 8f);
             Place("Roadblock", 16f);
             Place("Roadblock", 24f);
@@ -110,7 +110,7 @@ namespace Game.Tests
         [Fact]
         public void MenuPausesTheRunAndClosingResumesIt()
         {
-            Drive(false, "wait 2");
+            Drive("wait 2");
             Run("click Menu");
             Assert.Equal(GameState.Menu, State);
             Assert.Equal(0f, Time.timeScale);
@@ -161,14 +161,14 @@ namespace Game.Tests
             b.SetByRoadSize(1);
             Assert.Equal((0f, 5f), (b.GetPenalty(2), b.GetPenalty(26)));
             // The car keeps off the road's edge: a lane whose penalty is above 5 is not taken.
-            Drive(false, "key LeftArrow 5");
+            Drive("key LeftArrow 5");
             Assert.Equal(0f, CarPos.x);
         }
 
         [Fact]
         public void PickupsChangeTheCar()
         {
-            Drive(false, "wait 0.1");
+            Drive("wait 0.1");
             var driving = Car.GameObject.GetComponent<CarBasicDrivingBehavior>();
             float top = driving.TopSpeed;
             Place("Invincible", 5f);

@@ -112,10 +112,14 @@ namespace Player
             else
             {
                 var data = new PointerEventData(null) { position = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(target.transform.position) : Vector2.zero };
+                // A collider also gets the engine's mouse messages, the mouse at its screen point
+                bool mouse = target.GetComponent<Collider>() != null;
+                if (mouse) { Input.SetMousePosition(data.position); target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); }
                 foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
                 EngineHost.Frame();
                 foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
                 foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+                if (mouse) foreach (var m in new[] { "OnMouseUp", "OnMouseUpAsButton" }) target.SendMessage(m, SendMessageOptions.DontRequireReceiver);
             }
             EngineHost.Frame();
             return true;

@@ -138,6 +138,7 @@ namespace Player
             var audio = Scenes.Obj("AudioController", controllers);
             var soundPool = Scenes.Obj("SoundPool", audio).Add<StandardPool>("Prefab", p.SoundSource);
             audio.Add<AudioController2>("ClipConfigs", SoundConfigs(), "PrefabPool", soundPool, "PoolPrewarm", 10);
+            audio.Add<AudioController>("SoundEffectPrefab", p.SoundSource);
 
             var effects = Scenes.Obj("EffectController", controllers).Add<EffectController>(
                 "BloodSplatterPrefab", p.BloodSplatter, "CoinPickupPrefab", p.CoinPickup, "ShinyItemPrefab", p.ShinyItem,
@@ -229,6 +230,17 @@ namespace Player
                 "CarTransparentMaterial", p.CarTransparentMaterial, "ZombieSpawnArea", spawnRenderer, "Visor", ui.Visor,
                 "ZombieSpawnInterval", 1f, "ZombieSpeedMinMax", new Vector2(2f, 5f), "ZombieHealthMinMax", new Vector2(1f, 3f),
                 "BuildingDisplacementForFight", Vector3.zero, "MiniumRangeX", -20f);
+
+            var visorArea = Scenes.Obj("VisorArea", fightGo);
+            visorArea.Add<VisorAreaFollowTarget>("Follow", fightGo.transform, "LookAt", spawnArea.transform, "FollowDistance", 6f);
+            ui.Visor.Follow = visorArea.transform;
+            var fightCam = Scenes.Obj("FightCamera", fightGo);
+            fightCam.transform.localPosition = new Vector3(0f, 8f, -12f);
+            fightCam.Add<Camera>().enabled = false;
+            var orbit = fightCam.Add<FightCameraBehavior>("RotateAmount", 15f);
+            orbit.enabled = false;
+            // The Swap button's persistent calls: the fight camera orbits the fight
+            fight.OnDriverSwap.AddListener(d => { orbit.SetTarget(fightGo); orbit.enabled = true; });
 
             var play = Scenes.Obj("PlaySceneController", controllers).Add<PlaySceneController>("CarSpawnPoint", carSpawn.transform,
                 "InitScene", initScene, "FightScene", fight, "Boundaries", boundaries, "Blocks", blocks, "Astar", astar,
@@ -692,7 +704,19 @@ namespace Player
             CharAttackDriver.Add<WeaponAttackBehaviour>("ReloadAudio", reload, "WeaponRange", range.transform, "ShootDuration", 0.3f);
             CharAttackDriver.Add<TargetSelectBehavior>("SelectTargetByTag", "AttackZombie", "SearchTargetInterval", 0.5f);
             var line = Child(CharAttackDriver, "TargetLine", Vector3.zero).Add<LineRenderer>();
-            CharAttackDriver.Add<AttackDriverController>("TargetLine", line, "StartWeapon", "", "TargetLineYAdjustment", new Vector3(0f, 1f, 0f));
+            var attack = CharAttackDriver.Add<AttackDriverController>("TargetLine", line, "StartWeapon", Weapon.SA_Wep_Pistol.ToString(), "TargetLineYAdjustment", new Vector3(0f, 1f, 0f));
+            CharAttackDriver.Add<RepairBehavior>("RepairSpeed", 1f, "RepairAmount", 1f, "ShootDuration", 0.2f).enabled = false;
+            var icons = Child(CharAttackDriver, "StatusIcons", new Vector3(0f, 2.2f, 0f));
+            icons.Add<LookAtCamera>();
+            var repairIcon = Child(icons, "RepairIcon", Vector3.zero);
+            var fightIcon = Child(icons, "FightIcon", Vector3.zero);
+            GameScene.MeshBox(repairIcon, new Vector3(0.4f, 0.4f, 0f));
+            GameScene.MeshBox(fightIcon, new Vector3(0.4f, 0.4f, 0f));
+            repairIcon.SetActive(false);
+            CharAttackDriver.Add<StatusBehavior>("RepairIcon", repairIcon, "FightIcon", fightIcon);
+            var driverButton = GameScene.Ui.Button("DriverButton", CharAttackDriver, null, null).gameObject;
+            driverButton.Add<AttackDriverButtonController>("AttackDriver", attack, "TextMeshLeft", GameScene.Ui.Tmp("BulletsLeft", driverButton, ""),
+                "TextMeshRight", GameScene.Ui.Tmp("BulletsRight", driverButton, ""), "ProfileImg", GameScene.Ui.Panel("Profile", driverButton).Add<Image>(), "AlignLeft", true);
             var hand = Child(CharAttackDriver, "Hand", new Vector3(0.3f, 1.2f, 0.3f));
             foreach (Weapon weapon in Enum.GetValues(typeof(Weapon)))
                 BuildWeapon(hand, weapon);

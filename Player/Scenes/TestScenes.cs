@@ -324,7 +324,8 @@ namespace Player
             props.Add<ObjectArrangeBehaviour>();
 
             // The fight's controller and tap circles, which the fighting types need
-            Obj("PrefabList").Add<PrefabList>("TapCircleDriver", p.TapCircleDriver, "TapCircleZombie", p.TapCircleZombie, "TapCircleItem", p.TapCircleItem);
+            Obj("PrefabList").Add<PrefabList>("TapCircleDriver", p.TapCircleDriver, "TapCircleZombie", p.TapCircleZombie, "TapCircleItem", p.TapCircleItem,
+                "DriverImages", GamePrefabs.Skins.Select(s => Sprite.Create(s)).ToArray());
             Obj("FightSceneController").Add<FightSceneController>();
             var canvas = Canvas(false, UiValueType.Bullets, UiValueType.Weapon);
             var test = Obj("TestController").Add<TestController>();
@@ -332,6 +333,9 @@ namespace Player
                 Ui.Button(m.Substring(9), canvas, test, m);
             Ui.Button("SpawnZombie", canvas, spawner, "SpawnZombie");
             Ui.Button("SpawnDriver", canvas, spawner, "SpawnDriver");
+            // Capture tools: C adds a screenshot, V saves test.png
+            cam.Add<TransparencyCaptureToFile>("filename", "capture", "filenameend", ".png", "startcounter", 1);
+            Obj("TestScreenshotComposer").Add<Assets.Scripts.TestScreenshotComposer>("Composer", Obj("ScreenshotComposer").Add<ScreenshotComposer>("Slots", 1));
             var step = cam.GetComponent<TestCameraStepMove>();
             Ui.Button("StepLeft", canvas, null, null).onClick.AddListener(() => step.Move(false));
             Ui.Button("StepRight", canvas, null, null).onClick.AddListener(() => step.Move(true));

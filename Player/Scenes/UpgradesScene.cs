@@ -126,6 +126,8 @@ namespace Player
             drivers.transform.position = new Vector3(-60f, 0f, -20f);
             drivers.Add<DriverUpgradeCategory>("CameraLookDistance", new Vector3(0f, 1f, 0f), "CameraMoveDistance", new Vector3(-1f, 1.5f, -4f),
                 "DriverSpacer", new Vector3(3f, 0f, 0f), "DriverRotation", new Vector3(0f, 180f, 0f), "LockedMaterial", new Material("LockedDriver"));
+            cars.Add<UpgradeGameObject>();
+            drivers.Add<UpgradeGameObject>();
             var crates = Obj("Crates");
             crates.Add<CrateUpgradeCategory>("CameraLookDistance", new Vector3(0f, 0.5f, 0f), "CameraMoveDistance", new Vector3(0f, 2f, -5f),
                 "CrateSpacer", new Vector3(4f, 0f, 0f), "CrateRotation", new Vector3(0f, 200f, 0f));

@@ -5,7 +5,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return new Tweener(target, duration, () =>
             {
@@ -40,7 +40,7 @@ namespace DG.Tweening
         /// <summary>
         /// Moves to endValue over the duration (evenly) while hopping numJumps times, jumpPower high.
         /// </summary>
-        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             if (numJumps < 1) numJumps = 1;
             var move = new Tweener(target, duration, () =>

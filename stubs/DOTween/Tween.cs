@@ -215,7 +215,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Goes back to the start (rewinding the values) and plays again.</summary>
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
+        public static void Restart(this Tween t, bool includeDelay = true)
         {
             if (t == null) return;
             var seq = t as Sequence;
@@ -225,7 +225,7 @@ namespace DG.Tweening
             if (t.parent == null) TweenRunner.Add(t);
         }
 
-        public static float Duration(this Tween t, bool includeLoops = true)
+        public static float Duration(this Tween t)
         {
             return t == null ? 0f : t.FullDuration;
         }
@@ -240,7 +240,7 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>amplitude: the overshoot of Back eases or the amplitude of Elastic eases; period: Elastic only.</summary>
+        /// <summary>amplitude and period: of Elastic eases.</summary>
         public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween
         {
             if (t == null) return t;

@@ -55,20 +55,15 @@ namespace Lean
             return clone;
         }
 
-        public static T Spawn<T>(T prefab, Vector3 position, Quaternion rotation, Transform parent = null) where T : Component
+        public static T Spawn<T>(T prefab, Vector3 position, Quaternion rotation) where T : Component
         {
             if (prefab == null)
             {
                 Debug.LogError("Attempting to spawn a null prefab");
                 return null;
             }
-            var clone = Spawn(prefab.gameObject, position, rotation, parent);
+            var clone = Spawn(prefab.gameObject, position, rotation, null);
             return clone.GetComponent<T>();
-        }
-
-        public static void Despawn(Component clone, float delay = 0f)
-        {
-            if (clone != null) Despawn(clone.gameObject, delay);
         }
 
         /// <summary>

@@ -10,12 +10,11 @@ namespace MonsterLove.StateMachine
 {
     /// <summary>
     /// Safe: a change asked for while a transition runs (an Exit or Enter, incl. an Enter coroutine)
-    /// waits until that transition has finished. Overwrite: it happens at once.
+    /// waits until that transition has finished.
     /// </summary>
     public enum StateTransition
     {
-        Safe,
-        Overwrite
+        Safe
     }
 
     /// <summary>
@@ -36,7 +35,6 @@ namespace MonsterLove.StateMachine
         private readonly Dictionary<T, Handlers> _handlers = new Dictionary<T, Handlers>();
         private bool _hasState;
         private bool _inTransition;
-        private Coroutine _transitionRoutine;
         private bool _hasQueued;
         private T _queued;
 
@@ -77,15 +75,9 @@ namespace MonsterLove.StateMachine
         {
             if (_inTransition)
             {
-                if (transition == StateTransition.Safe)
-                {
-                    _queued = newState;
-                    _hasQueued = true;
-                    return;
-                }
-                if (_transitionRoutine != null && _component != null) _component.StopCoroutine(_transitionRoutine);
-                _transitionRoutine = null;
-                _inTransition = false;
+                _queued = newState;
+                _hasQueued = true;
+                return;
             }
             if (_hasState && EqualityComparer<T>.Default.Equals(State, newState)) return;
 
@@ -104,7 +96,7 @@ namespace MonsterLove.StateMachine
             }
             if (more)
             {
-                _transitionRoutine = _component.StartCoroutine(Continue(routine));
+                _component.StartCoroutine(Continue(routine));
                 return;
             }
             Finish();
@@ -123,13 +115,11 @@ namespace MonsterLove.StateMachine
                 catch
                 {
                     _inTransition = false;
-                    _transitionRoutine = null;
                     throw;
                 }
                 if (!more) break;
                 yield return routine.Current;
             }
-            _transitionRoutine = null;
             Finish();
         }
 

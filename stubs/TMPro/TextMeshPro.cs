@@ -7,32 +7,14 @@ namespace TMPro
     /// <summary>
     /// Common base of the UI and the world-space text: a Graphic (color, enabled) holding a string.
     /// </summary>
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [SerializeField] protected string m_text = string.Empty;
-        [SerializeField] protected float m_fontSize = 36f;
 
         public virtual string text
         {
             get { return m_text; }
             set { m_text = value; }
-        }
-
-        public float fontSize
-        {
-            get { return m_fontSize; }
-            set { m_fontSize = value; }
-        }
-
-        public float alpha
-        {
-            get { return color.a; }
-            set
-            {
-                var c = color;
-                c.a = value;
-                color = c;
-            }
         }
     }
 

@@ -22,16 +22,13 @@ namespace VoxelBusters.NativePlugins
 
     public class BillingProduct
     {
-        public string Name { get; set; }
         public string ProductIdentifier { get; set; }
         /// <summary>The price as the store shows it, with its currency.</summary>
         public string LocalizedPrice { get; set; }
-        public bool IsConsumable { get; set; }
     }
 
     public class BillingTransaction
     {
-        public string ProductIdentifier { get; set; }
         public eBillingTransactionState TransactionState { get; set; }
         public eBillingTransactionVerificationState VerificationState { get; set; }
         public string Error { get; set; }
@@ -46,8 +43,6 @@ namespace VoxelBusters.NativePlugins
     {
         public static event Action<BillingProduct[], string> DidFinishRequestForBillingProductsEvent;
         public static event Action<BillingTransaction> DidFinishProductPurchaseEvent;
-
-        private readonly HashSet<string> _purchased = new HashSet<string>();
 
         public void RequestForBillingProducts(BillingProduct[] products)
         {
@@ -71,16 +66,10 @@ namespace VoxelBusters.NativePlugins
             Debug.Log("[Billing] purchase of " + id + ": not paid");
             Finish(new BillingTransaction
             {
-                ProductIdentifier = id,
                 TransactionState = eBillingTransactionState.FAILED,
                 VerificationState = eBillingTransactionVerificationState.FAILED,
                 Error = "The payment was not completed."
             });
-        }
-
-        public bool IsProductPurchased(BillingProduct product)
-        {
-            return product != null && _purchased.Contains(product.ProductIdentifier);
         }
 
         /// <summary>
@@ -90,10 +79,8 @@ namespace VoxelBusters.NativePlugins
         public static void SimulatePurchaseSuccess(string productId)
         {
             Debug.Log("[Billing] purchase of " + productId + ": paid (test)");
-            NPBinding.Billing._purchased.Add(productId);
             Finish(new BillingTransaction
             {
-                ProductIdentifier = productId,
                 TransactionState = eBillingTransactionState.PURCHASED,
                 VerificationState = eBillingTransactionVerificationState.SUCCESS
             });
@@ -128,7 +115,7 @@ namespace VoxelBusters.NativePlugins
         {
             Products = new[]
             {
-                new BillingProduct { Name = "Instant Upgrade", ProductIdentifier = "instant_upgrade", LocalizedPrice = "$0.99", IsConsumable = true }
+                new BillingProduct { ProductIdentifier = "instant_upgrade", LocalizedPrice = "$0.99" }
             };
         }
     }

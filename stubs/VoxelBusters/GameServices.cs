@@ -7,9 +7,7 @@ namespace VoxelBusters.NativePlugins
 {
     public enum eLeaderboardTimeScope
     {
-        TODAY,
-        WEEK,
-        ALL_TIME
+        WEEK
     }
 
     /// <summary>
@@ -24,12 +22,6 @@ namespace VoxelBusters.NativePlugins
         private readonly Dictionary<string, double> _achievements = new Dictionary<string, double>();
 
         public LocalUser LocalUser { get { return _localUser; } }
-
-        /// <summary>Host/test view: best reported score per leaderboard id.</summary>
-        public IDictionary<string, long> ReportedScores { get { return _scores; } }
-
-        /// <summary>Host/test view: highest reported progress (percent) per achievement id.</summary>
-        public IDictionary<string, double> ReportedAchievements { get { return _achievements; } }
 
         public bool IsAvailable()
         {
@@ -86,7 +78,6 @@ namespace VoxelBusters.NativePlugins
     {
         public bool IsAuthenticated { get; private set; }
         public string Alias { get { return IsAuthenticated ? "Player" : null; } }
-        public string Identifier { get { return IsAuthenticated ? "local-player" : null; } }
 
         public void Authenticate(Action<bool, string> onCompletion)
         {

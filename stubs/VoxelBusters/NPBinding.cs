@@ -18,8 +18,8 @@ public static class NPBinding
 
     /// <summary>
     /// Host/test hook (for EngineHost.Reset): forgets the open dialogs, the signed-in player, the
-    /// reported scores, the purchases, the scheduled notifications and the billing event listeners
-    /// (a fresh device).
+    /// reported scores, the scheduled notifications and the billing event listeners (a fresh
+    /// device).
     /// </summary>
     public static void ResetState()
     {

@@ -20,18 +20,11 @@ namespace VoxelBusters.NativePlugins
         private class Dialog
         {
             public string Title;
-            public string Message;
             public string[] Buttons;
             public Action<string> Callback;
         }
 
         private readonly List<Dialog> _open = new List<Dialog>();
-
-        /// <summary>Host/test view: true while a dialog waits for an answer.</summary>
-        public bool IsDialogOpen { get { return _open.Count > 0; } }
-
-        /// <summary>Host/test view: the title of the dialog the next Answer goes to, or null.</summary>
-        public string OpenDialogTitle { get { return _open.Count > 0 ? _open[0].Title : null; } }
 
         public void ShowAlertDialogWithSingleButton(string title, string message, string button, Action<string> onCompletion)
         {
@@ -45,7 +38,7 @@ namespace VoxelBusters.NativePlugins
 
         private void Show(string title, string message, string[] buttons, Action<string> onCompletion)
         {
-            _open.Add(new Dialog { Title = title, Message = message, Buttons = buttons, Callback = onCompletion });
+            _open.Add(new Dialog { Title = title, Buttons = buttons, Callback = onCompletion });
             Debug.Log("[Dialog] " + title + ": " + message + " [" + string.Join("] [", buttons) + "]");
         }
 

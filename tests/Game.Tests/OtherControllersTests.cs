@@ -126,9 +126,11 @@ namespace Game.Tests
             Start("tools", "click SpawnZombie");
             var skins = Chars().Select(c => c.Skin).OrderBy(s => s).ToArray();
             Assert.Equal(4, skins.Length);
-            foreach (var type in new[] { CharType.Ragdoll, CharType.Simple, CharType.AttackZombie })
+            foreach (var type in new[] { CharType.Ragdoll, CharType.Simple, CharType.AttackDriver, CharType.AttackZombie })
             {
-                Run("click To" + (type == CharType.AttackZombie ? "AnimatedZombie" : type.ToString()), "wait 0.1");
+                Run("click To" + type.ToString().Replace("Attack", "Animated"), "wait 0.2");
+                if (type == CharType.AttackDriver) // each driver's button: one bullet icon per pistol bullet
+                    Assert.Equal(Enumerable.Repeat(6, 4), Host.Texts().Where(t => t.Key == "BulletsLeft").Select(t => t.Value.Split("name=\"Bullet\"").Length - 1));
                 var chars = Chars();
                 Assert.All(chars, c => Assert.Equal(type, c.CurrentType));
                 Assert.Equal(skins, chars.Select(c => c.Skin).OrderBy(s => s));

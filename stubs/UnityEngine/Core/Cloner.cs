@@ -81,7 +81,6 @@ namespace UnityEngine
             gos.Add(go);
             go.tag = src.tag;
             go.layer = src.layer;
-            go.isStatic = src.isStatic;
             go.m_activeSelf = src.m_activeSelf;
             var st = src.m_transform;
             if (st is RectTransform) go.AddComponent(typeof(RectTransform));
@@ -93,11 +92,6 @@ namespace UnityEngine
             if (srt != null)
             {
                 var rt = (RectTransform)t;
-                rt.sizeDelta = srt.sizeDelta;
-                rt.anchorMin = srt.anchorMin;
-                rt.anchorMax = srt.anchorMax;
-                rt.pivot = srt.pivot;
-                rt.offsetMin = srt.offsetMin;
                 rt.offsetMax = srt.offsetMax;
             }
             map[src] = go;

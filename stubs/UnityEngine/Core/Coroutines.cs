@@ -1,18 +1,14 @@
-// Stand-in for the Unity engine (UnityEngine.Coroutine, YieldInstruction, WaitFor*, AsyncOperation): plain, headless.
+// Stand-in for the Unity engine (UnityEngine.Coroutine, WaitFor*, AsyncOperation): plain, headless.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
     /// <summary>A running coroutine: a stack of IEnumerators (a yielded IEnumerator runs nested) and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_routine;
-        internal string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal double m_waitUntil;
@@ -24,12 +20,11 @@ namespace UnityEngine
 
         internal void Stop() { m_done = true; }
 
-        /// <summary>phase 0: after Update; 1: end of frame; 2: after FixedUpdate.</summary>
+        /// <summary>phase 0: after Update; 1: end of frame.</summary>
         internal bool IsReady(int phase)
         {
             if (m_owner.m_destroyed) { m_done = true; return false; }
             if (m_wait is WaitForEndOfFrame) return phase == 1;
-            if (m_wait is WaitForFixedUpdate) return phase == 2;
             if (phase != 0) return false;
             if (m_wait is WaitForSeconds) return EngineHost.s_time + 1e-6 >= m_waitUntil;
             if (m_wait is Coroutine) return ((Coroutine)m_wait).m_done;
@@ -73,66 +68,22 @@ namespace UnityEngine
     }
 
     /// <summary>Waits that many seconds of scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        double m_until = -1;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_until < 0) m_until = EngineHost.s_unscaledTime + waitTime;
-                if (EngineHost.s_unscaledTime + 1e-6 < m_until) return true;
-                m_until = -1;
-                return false;
-            }
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    /// <summary>A yield that waits while keepWaiting is true (run as a nested IEnumerator).</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return !m_predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return m_predicate(); } }
-    }
+    public sealed class WaitForEndOfFrame { }
 
     /// <summary>A scene load in progress: progress holds at 0.9 while allowSceneActivation is false.</summary>
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int m_sceneIndex = -1;
         internal float m_progress;
         bool m_isDone;
 
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public float progress { get { return m_progress; } }
         public bool isDone { get { return m_isDone; } }
         public event Action<AsyncOperation> completed;

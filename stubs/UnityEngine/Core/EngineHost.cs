@@ -40,7 +40,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, List<Object>> s_resources = new Dictionary<string, List<Object>>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
-        internal static double s_time, s_fixedTime, s_unscaledTime, s_levelLoadTime;
+        internal static double s_time, s_fixedTime;
         internal static float s_deltaTime, s_unscaledDeltaTime, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
         internal static int s_frameCount;
         internal static long s_seq;
@@ -67,7 +67,7 @@ namespace UnityEngine
             s_asyncLoads.Clear();
             s_resources.Clear();
             Physics.s_contacts.Clear();
-            s_time = s_fixedTime = s_unscaledTime = s_levelLoadTime = 0;
+            s_time = s_fixedTime = 0;
             s_deltaTime = s_unscaledDeltaTime = 0f;
             s_timeScale = 1f;
             s_fixedDeltaTime = 0.02f;
@@ -77,8 +77,6 @@ namespace UnityEngine
             s_quit = false;
             Errors.Clear();
             Input.Reset();
-            Screen.Reset();
-            Application.targetFrameRate = -1;
             foreach (var hook in ResetHooks()) hook.Invoke(null, null);
         }
 
@@ -144,7 +142,6 @@ namespace UnityEngine
         {
             s_frameCount++;
             s_unscaledDeltaTime = 1f / 60f;
-            s_unscaledTime += s_unscaledDeltaTime;
             s_deltaTime = s_unscaledDeltaTime * s_timeScale;
             s_time += s_deltaTime;
             Input.BeginFrame();
@@ -157,7 +154,6 @@ namespace UnityEngine
                 {
                     RunStarts();
                     foreach (var c in Snapshot()) if (IsRunning(c)) Message(c, "FixedUpdate");
-                    RunCoroutines(2);
                     Physics.Step();
                 }
                 finally { s_inFixedStep = false; }
@@ -199,7 +195,7 @@ namespace UnityEngine
                 if (m == null) continue;
                 var routine = Call(c, m, null) as IEnumerator;
                 var mb = c as MonoBehaviour;
-                if (routine != null && !ReferenceEquals(mb, null) && !mb.m_destroyed) StartCoroutine(mb, routine, "Start");
+                if (routine != null && !ReferenceEquals(mb, null) && !mb.m_destroyed) StartCoroutine(mb, routine);
             }
         }
 
@@ -431,7 +427,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (owner.m_destroyed || !owner.m_gameObject.activeInHierarchy || owner.m_gameObject.m_asset)
@@ -439,14 +435,14 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+            var co = new Coroutine { m_owner = owner };
             co.m_stack.Push(routine);
             s_coroutines.Add(co);
             co.Step();
             return co;
         }
 
-        /// <summary>phase 0: after Update; 1: end of frame; 2: after FixedUpdate.</summary>
+        /// <summary>phase 0: after Update; 1: end of frame.</summary>
         static void RunCoroutines(int phase)
         {
             foreach (var co in s_coroutines.ToArray())
@@ -491,7 +487,6 @@ namespace UnityEngine
             s_pendingDestroys.RemoveAll(o => o.m_destroyed);
             s_delayedDestroys.RemoveAll(p => p.Key.m_destroyed);
             s_activeScene = index;
-            s_levelLoadTime = s_time;
             s_building = true;
             try { s_scenes[index].Build(); }
             catch (Exception e) { LogException(e); }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.GameObject): plain, headless.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -15,14 +14,7 @@ namespace UnityEngine
         internal bool m_dontDestroy;
         string m_tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         /// <summary>live: registered with the engine at once (clones register later, prefabs never).</summary>
         internal GameObject(string name, bool live)
@@ -41,8 +33,6 @@ namespace UnityEngine
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public string tag
         {
@@ -86,8 +76,7 @@ namespace UnityEngine
                 return ReplaceTransform();
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && rt != type && GetComponent(rt) == null) AddComponent(rt);
+                if (req.m_Type0 != null && req.m_Type0 != type && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
@@ -128,19 +117,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_components)
-                if (!c.m_destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
 
         public Component[] GetComponents(Type type)
@@ -153,8 +129,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -189,14 +163,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            for (var t = m_transform; t != null; t = t.m_parent)
-                if (includeInactive || t.m_gameObject.activeInHierarchy) Collect(t.m_gameObject, typeof(T), list);
-            return Cast<T>(list.ToArray());
-        }
-
         static void Collect(GameObject go, Type type, List<Component> list)
         {
             foreach (var c in go.m_components)
@@ -224,7 +190,6 @@ namespace UnityEngine
 
         // ---- messages ----
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -234,58 +199,7 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (var t = m_transform; t != null; t = t.m_parent)
-                received |= EngineHost.SendToObject(t.m_gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = Broadcast(m_transform, methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        static bool Broadcast(Transform t, string methodName, object parameter)
-        {
-            bool received = EngineHost.SendToObject(t.m_gameObject, methodName, parameter);
-            foreach (var child in t.m_children.ToArray()) received |= Broadcast(child, methodName, parameter);
-            return received;
-        }
-
         // ---- finding ----
-        /// <summary>An active object by name, or by path "a/b/c" from a root.</summary>
-        public static GameObject Find(string name)
-        {
-            if (name == null) return null;
-            string path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
-            foreach (var go in EngineHost.s_objects.ToArray())
-            {
-                if (go.m_destroyed || !go.activeInHierarchy) continue;
-                if (slash < 0)
-                {
-                    if (go.name == path && (!name.StartsWith("/") || go.m_transform.m_parent == null)) return go;
-                }
-                else if (go.m_transform.m_parent == null && go.name == path.Substring(0, slash))
-                {
-                    var t = go.m_transform.Find(path.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             var all = FindGameObjectsWithTag(tag);

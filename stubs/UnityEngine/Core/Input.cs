@@ -5,25 +5,9 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
+        A = 97, C = 99, D = 100, S = 115, V = 118, W = 119,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
-        Mouse0 = 323, Mouse1, Mouse2
-    }
-
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
+        Mouse0 = 323
     }
 
     /// <summary>
@@ -83,14 +67,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static Vector3 mousePosition { get { return s_mousePosition; } }
-        public static bool anyKey { get { return s_held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_down.Count > 0; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static bool touchSupported { get { return false; } }
-        public static bool multiTouchEnabled { get; set; }
-
-        public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
 
         /// <summary>"Horizontal": left/right arrow or A/D; "Vertical": down/up arrow or S/W; -1, 0 or 1.</summary>
         public static float GetAxis(string axisName)
@@ -99,8 +75,6 @@ namespace UnityEngine
             if (axisName == "Vertical") return Axis(KeyCode.DownArrow, KeyCode.S, KeyCode.UpArrow, KeyCode.W);
             return 0f;
         }
-
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         static float Axis(KeyCode neg, KeyCode neg2, KeyCode pos, KeyCode pos2)
         {

@@ -13,7 +13,6 @@ namespace UnityEngine
         string m_name = "";
 
         public virtual string name { get { return m_name; } set { m_name = value; } }
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return m_id; }
 
@@ -28,8 +27,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
 
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-
         public override bool Equals(object other)
         {
             if (other == null) return m_destroyed;
@@ -42,16 +39,9 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Clone(original, parent, worldPositionStays, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, true, position, rotation); }
 
         // ---- Destroy ----
         /// <summary>Destroyed at the end of the frame (OnDisable, OnDestroy); the reference turns null then.</summary>
@@ -65,7 +55,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineHost.DestroyNow(obj); }
 
         /// <summary>Keeps the object's root through scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
@@ -93,14 +82,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            var all = FindObjectsOfType(type, false);
-            return all.Count > 0 ? all[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false).ToArray(); }
-
         /// <summary>Live (non-asset) objects of that type on active objects, in creation order.</summary>
         internal static List<Object> FindObjectsOfType(Type type, bool includeInactive)
         {
@@ -117,20 +98,9 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
-    /// <summary>An asset holding data: ScriptableObject.CreateInstance makes one.</summary>
+    /// <summary>An asset holding data.</summary>
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
-            return so;
-        }
     }
 
     /// <summary>A text file asset (Resources.Load).</summary>
@@ -140,7 +110,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_text = text ?? ""; }
         public string text { get { return m_text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_text); } }
         public override string ToString() { return m_text; }
     }
 }

@@ -4,29 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 
     [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
-    }
-
-    public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2, ContinuousSpeculative = 3 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-
-    [Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0 }
 
     /// <summary>A collider: world bounds from the transform; overlaps start contacts each fixed step (see Physics).</summary>
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
-        public PhysicMaterial sharedMaterial { get; set; }
 
         /// <summary>The Rigidbody on this object or the nearest parent.</summary>
         public Rigidbody attachedRigidbody
@@ -45,13 +32,6 @@ namespace UnityEngine
         public Bounds bounds { get { Vector3 c, s; LocalBox(out c, out s); return WorldBox(transform, c, s); } }
 
         internal virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.zero; }
-
-        public Vector3 ClosestPoint(Vector3 position)
-        {
-            var b = bounds;
-            Vector3 min = b.min, max = b.max;
-            return new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
-        }
 
         /// <summary>The axis-aligned world box around a local box (rotation and lossy scale applied).</summary>
         internal static Bounds WorldBox(Transform t, Vector3 center, Vector3 size)
@@ -72,33 +52,9 @@ namespace UnityEngine
         internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = size; }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-        internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = Vector3.one * (radius * 2f); }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        /// <summary>0 = x, 1 = y, 2 = z.</summary>
-        public int direction { get; set; } = 1;
-
-        internal override void LocalBox(out Vector3 c, out Vector3 s)
-        {
-            c = center;
-            float d = radius * 2f, h = Math.Max(height, d);
-            s = direction == 0 ? new Vector3(h, d, d) : direction == 2 ? new Vector3(d, d, h) : new Vector3(d, h, d);
-        }
-    }
-
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
 
         internal override void LocalBox(out Vector3 c, out Vector3 s)
         {
@@ -115,20 +71,12 @@ namespace UnityEngine
         public Vector3 center { get; set; } = Vector3.zero;
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public float skinWidth { get; set; } = 0.08f;
-        public bool isGrounded { get; set; }
-        public Vector3 velocity { get; private set; }
 
         public CollisionFlags Move(Vector3 motion)
         {
             transform.position += motion;
-            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
             return CollisionFlags.None;
         }
-
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return isGrounded; }
 
         internal override void LocalBox(out Vector3 c, out Vector3 s)
         {
@@ -143,20 +91,11 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; } = Vector3.zero;
         public float radius { get; set; } = 0.5f;
-        public float mass { get; set; } = 20f;
-        public float suspensionDistance { get; set; } = 0.3f;
-        public float forceAppPointDistance { get; set; }
-        public float wheelDampingRate { get; set; } = 0.25f;
         public float steerAngle { get; set; }
         public float motorTorque { get; set; }
-        public float brakeTorque { get; set; }
         public float rpm { get; set; }
-        public float sprungMass { get; set; }
         /// <summary>True by default (the wheel stands on the road); the host may change it.</summary>
         public bool isGrounded { get; set; } = true;
-        public JointSpring suspensionSpring { get; set; }
-        public WheelFrictionCurve forwardFriction { get; set; }
-        public WheelFrictionCurve sidewaysFriction { get; set; }
 
         public void GetWorldPose(out Vector3 pos, out Quaternion quat)
         {
@@ -164,50 +103,7 @@ namespace UnityEngine
             quat = transform.rotation;
         }
 
-        public bool GetGroundHit(out WheelHit hit)
-        {
-            hit = new WheelHit { point = transform.TransformPoint(center) - Vector3.up * radius, normal = Vector3.up, force = 0f };
-            return isGrounded;
-        }
-
-        public void ConfigureVehicleSubsteps(float speedThreshold, int stepsBelowThreshold, int stepsAboveThreshold) { }
-
         internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = Vector3.one * (radius * 2f); }
-    }
-
-    public struct WheelHit
-    {
-        public Collider collider;
-        public Vector3 point;
-        public Vector3 normal;
-        public Vector3 forwardDir;
-        public Vector3 sidewaysDir;
-        public float force;
-        public float forwardSlip;
-        public float sidewaysSlip;
-    }
-
-    public struct WheelFrictionCurve
-    {
-        public float extremumSlip { get; set; }
-        public float extremumValue { get; set; }
-        public float asymptoteSlip { get; set; }
-        public float asymptoteValue { get; set; }
-        public float stiffness { get; set; }
-    }
-
-    public struct JointSpring
-    {
-        public float spring;
-        public float damper;
-        public float targetPosition;
-    }
-
-    public class PhysicMaterial : Object
-    {
-        public float bounciness { get; set; }
-        public float dynamicFriction { get; set; }
-        public float staticFriction { get; set; }
     }
 
     /// <summary>A body: keeps the values it is given; forces, gravity and joints are not simulated.</summary>
@@ -220,55 +116,24 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public bool detectCollisions { get; set; } = true;
-        public bool freezeRotation { get; set; }
-        public float maxAngularVelocity { get; set; } = 7f;
         public Vector3 centerOfMass { get; set; }
-        public Vector3 inertiaTensor { get; set; } = Vector3.one;
-        public RigidbodyConstraints constraints { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force) { }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() { return false; }
-        public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity; }
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f) { }
     }
 
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
-        public float separation { get; internal set; }
     }
 
     /// <summary>What OnCollisionEnter/Exit receive: the other side of the contact.</summary>
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
         public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject == null ? null : gameObject.transform; } }
-        public Vector3 relativeVelocity { get; internal set; }
-        public Vector3 impulse { get; internal set; }
         public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-        public int contactCount { get { return contacts.Length; } }
-        public ContactPoint GetContact(int index) { return contacts[index]; }
     }
 
     public struct Ray
@@ -277,18 +142,13 @@ namespace UnityEngine
         Vector3 m_direction;
         public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
         public Ray(Vector3 origin, Vector3 direction) : this() { this.origin = origin; this.direction = direction; }
-        public Vector3 GetPoint(float distance) { return origin + m_direction * distance; }
         public override string ToString() { return "Origin: " + origin + ", Dir: " + m_direction; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     /// <summary>
@@ -299,10 +159,7 @@ namespace UnityEngine
     /// </summary>
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         internal static readonly Dictionary<long, KeyValuePair<Collider, Collider>> s_contacts = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
@@ -396,21 +253,17 @@ namespace UnityEngine
             var max = Vector3.Min(ba.max, bb.max);
             var point = (min + max) * 0.5f;
             string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
-            Send(a, ra, name, MakeCollision(a, b, ra, rb, point, ba.center - bb.center));
-            Send(b, rb, name, MakeCollision(b, a, rb, ra, point, bb.center - ba.center));
+            Send(a, ra, name, MakeCollision(b, rb, point));
+            Send(b, rb, name, MakeCollision(a, ra, point));
         }
 
-        static Collision MakeCollision(Collider self, Collider other, Rigidbody selfBody, Rigidbody otherBody, Vector3 point, Vector3 normal)
+        static Collision MakeCollision(Collider other, Rigidbody otherBody, Vector3 point)
         {
-            Vector3 vSelf = selfBody == null ? Vector3.zero : selfBody.velocity;
-            Vector3 vOther = otherBody == null ? Vector3.zero : otherBody.velocity;
             return new Collision
             {
                 collider = other,
-                rigidbody = otherBody,
                 gameObject = otherBody != null ? otherBody.gameObject : other.gameObject,
-                relativeVelocity = vSelf - vOther,
-                contacts = new[] { new ContactPoint { point = point, normal = normal.normalized, thisCollider = self, otherCollider = other } }
+                contacts = new[] { new ContactPoint { point = point } }
             };
         }
 
@@ -421,30 +274,7 @@ namespace UnityEngine
         }
 
         // ---- queries ----
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             var hits = RaycastAll(origin, direction, maxDistance, layerMask);
             hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
@@ -460,47 +290,32 @@ namespace UnityEngine
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float t;
-                Vector3 n;
-                if (RayBox(origin, dir, c.bounds, out t, out n) && t <= maxDistance)
-                    hits.Add(new RaycastHit { point = origin + dir * t, normal = n, distance = t, collider = c });
+                if (RayBox(origin, dir, c.bounds, out t) && t <= maxDistance)
+                    hits.Add(new RaycastHit { point = origin + dir * t, distance = t });
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
             return hits.ToArray();
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            var probe = new Bounds(position, Vector3.one * (radius * 2f));
-            var list = new List<Collider>();
-            foreach (var c in LiveColliders())
-                if ((layerMask & (1 << c.gameObject.layer)) != 0 && Overlap(probe, c.bounds)) list.Add(c);
-            return list.ToArray();
-        }
-
-        static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t, out Vector3 normal)
+        static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t)
         {
             float tmin = 0f, tmax = float.PositiveInfinity;
-            int axis = -1;
-            float sign = 0f;
             Vector3 min = b.min, max = b.max;
             for (int k = 0; k < 3; k++)
             {
                 float ok = o[k], dk = d[k];
                 if (Math.Abs(dk) < 1e-9f)
                 {
-                    if (ok < min[k] || ok > max[k]) { t = 0; normal = Vector3.zero; return false; }
+                    if (ok < min[k] || ok > max[k]) { t = 0; return false; }
                     continue;
                 }
                 float t1 = (min[k] - ok) / dk, t2 = (max[k] - ok) / dk;
-                float s = -1f;
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
-                if (t1 > tmin) { tmin = t1; axis = k; sign = s; }
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
-                if (tmin > tmax) { t = 0; normal = Vector3.zero; return false; }
+                if (tmin > tmax) { t = 0; return false; }
             }
             t = tmin;
-            normal = Vector3.zero;
-            if (axis >= 0) normal[axis] = sign;
             return true;
         }
     }

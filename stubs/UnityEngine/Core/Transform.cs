@@ -24,9 +24,7 @@ namespace UnityEngine
 
         // ---- local and world values ----
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value.normalized; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -44,11 +42,9 @@ namespace UnityEngine
 
         public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Mul(m_parent.lossyScale, m_localScale); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
 
         // ---- conversions ----
         public Vector3 TransformPoint(Vector3 p)
@@ -57,8 +53,6 @@ namespace UnityEngine
             return p;
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (m_parent != null) p = m_parent.InverseTransformPoint(p);
@@ -66,31 +60,25 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Inv(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
 
         // ---- movement ----
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
         public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-        public void Translate(Vector3 translation, Transform relativeTo) { position += relativeTo == null ? translation : relativeTo.TransformDirection(translation); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             var q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
+            if (relativeTo == Space.Self) m_localRotation = (m_localRotation * q).normalized;
             else rotation = q * rotation;
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
+        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        public void Rotate(Vector3 axis, float angle)
         {
-            var worldAxis = relativeTo == Space.Self ? TransformDirection(axis) : axis;
-            rotation = Quaternion.AngleAxis(angle, worldAxis) * rotation;
+            rotation = Quaternion.AngleAxis(angle, TransformDirection(axis)) * rotation;
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -101,7 +89,6 @@ namespace UnityEngine
         }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -109,9 +96,6 @@ namespace UnityEngine
             var dir = worldPosition - position;
             if (dir.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(dir, worldUp);
         }
-
-        // ---- hierarchy ----
-        public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
 
         public Transform root
         {
@@ -124,8 +108,6 @@ namespace UnityEngine
         }
 
         public int childCount { get { return m_children.Count; } }
-
-        public Transform GetChild(int index) { return m_children[index]; }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
 
@@ -152,11 +134,6 @@ namespace UnityEngine
             if (was != now && !go.m_asset) EngineHost.Propagate(go, now);
         }
 
-        public void DetachChildren()
-        {
-            foreach (var child in m_children.ToArray()) child.SetParent(null, true);
-        }
-
         /// <summary>A descendant by name or by path "a/b".</summary>
         public Transform Find(string n)
         {
@@ -173,27 +150,6 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string n) { return Find(n); }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (var t = this; t != null; t = t.m_parent) if (ReferenceEquals(t, parent)) return true;
-            return false;
-        }
-
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent == null) return;
-            var list = m_parent.m_children;
-            list.Remove(this);
-            list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
     }
 
@@ -208,20 +164,6 @@ namespace UnityEngine
             set { m_localPosition = new Vector3(value.x, value.y, m_localPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Vector2 sizeDelta { get; set; }
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        }
-
-        public enum Axis { Horizontal = 0, Vertical = 1 }
     }
 }

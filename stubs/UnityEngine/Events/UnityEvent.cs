@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Events: UnityEvent, UnityEvent<T0..T2>, UnityAction): plain; runtime listeners only.
+// Stand-in for the Unity engine (UnityEngine.Events: UnityEvent, UnityEvent<T0..T1>, UnityAction): plain; runtime listeners only.
 using System;
 using System.Collections.Generic;
 
@@ -7,8 +7,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     // Listeners are not copied when an object is cloned (as in the engine, only persistent calls
     // set in the editor would be, and there are none here).
@@ -30,19 +28,12 @@ namespace UnityEngine.Events
 
         // A snapshot: listeners added or removed during Invoke take effect the next time.
         protected Delegate[] Snapshot() { return Calls.ToArray(); }
-
-        public void RemoveAllListeners() { Calls.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
-
-        // Host side: how many runtime listeners there are.
-        public int listenerCount { get { return Calls.Count; } }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (Delegate d in Snapshot()) ((UnityAction)d)(); }
     }
 
@@ -58,15 +49,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
         public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in Snapshot()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }

@@ -8,23 +8,11 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok = 0,
-        NotInitialized = 1,
-        AnalyticsDisabled = 2,
-        TooManyItems = 3,
-        SizeLimitReached = 4,
-        TooManyRequests = 5,
-        InvalidData = 6,
-        UnsupportedPlatform = 7
+        Ok = 0
     }
 
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName)
-        {
-            return CustomEvent(customEventName, (IDictionary<string, object>)null);
-        }
-
         // Prints "Analytics: NAME {key=value, ...}".
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
@@ -43,11 +31,6 @@ namespace UnityEngine.Analytics
             }
             Console.WriteLine(sb.ToString());
             return AnalyticsResult.Ok;
-        }
-
-        public static AnalyticsResult CustomEvent(string customEventName, Vector3 position)
-        {
-            return CustomEvent(customEventName, new Dictionary<string, object> { { "position", position } });
         }
     }
 }

@@ -5,15 +5,7 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
 
-        // Called by EngineHost.Reset.
-        internal static void ResetState() { color = Color.white; }
-
         public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawIcon(Vector3 center, string name) { }
     }
 }

@@ -18,9 +18,6 @@ namespace UnityEngine
             s_Level = Mathf.Clamp(index, 0, s_Names.Length - 1);
         }
 
-        public static void IncreaseLevel(bool applyExpensiveChanges = false) { SetQualityLevel(s_Level + 1); }
-        public static void DecreaseLevel(bool applyExpensiveChanges = false) { SetQualityLevel(s_Level - 1); }
-
         // Called by EngineHost.Reset: back to the default level.
         internal static void ResetState() { s_Level = DefaultLevel; }
     }

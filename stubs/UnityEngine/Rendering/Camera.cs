@@ -1,27 +1,12 @@
 // Stand-in for the Unity engine (UnityEngine.Camera): plain, state only; a simple pinhole projection, no drawing.
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public class Camera : Behaviour
     {
         [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private bool m_Orthographic;
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private float m_NearClipPlane = 0.3f;
-        [SerializeField] private float m_FarClipPlane = 1000f;
-        [SerializeField] private Color m_BackgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        [SerializeField] private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-        [SerializeField] private float m_Depth;
-        [SerializeField] private int m_CullingMask = -1;
-        [SerializeField] private RenderTexture m_TargetTexture;
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
@@ -40,24 +25,9 @@ namespace UnityEngine
             }
         }
 
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
-        public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
-        public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
-        public float depth { get { return m_Depth; } set { m_Depth = value; } }
-        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
-        public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
-
-        public int pixelWidth { get { return m_TargetTexture != null ? m_TargetTexture.width : Screen.width; } }
-        public int pixelHeight { get { return m_TargetTexture != null ? m_TargetTexture.height : Screen.height; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
         public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
-
-        // How many times Render was called (nothing is drawn).
-        public int renderCount { get; private set; }
-        public void Render() { renderCount++; }
 
         private float HalfHeightAt(float depth)
         {
@@ -94,11 +64,6 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
             return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
         }
 
         public Ray ViewportPointToRay(Vector3 position)

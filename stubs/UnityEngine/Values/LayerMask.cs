@@ -6,46 +6,7 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        // The engine's built-in layer names; the host may name more with SetLayerName.
-        private static readonly string[] s_Names = new string[32];
-
-        static LayerMask()
-        {
-            s_Names[0] = "Default";
-            s_Names[1] = "TransparentFX";
-            s_Names[2] = "Ignore Raycast";
-            s_Names[4] = "Water";
-            s_Names[5] = "UI";
-        }
-
         [SerializeField] private int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }
-
-        // Host side: names a user layer (8..31).
-        public static void SetLayerName(int layer, string name) { s_Names[layer] = name; }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? (s_Names[layer] ?? "") : ""; }
-
-        public static int NameToLayer(string layerName)
-        {
-            for (int i = 0; i < 32; i++) if (s_Names[i] == layerName) return i;
-            return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
-        }
 
         public override string ToString() { return m_Mask.ToString(); }
     }

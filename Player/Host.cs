@@ -43,7 +43,9 @@ namespace Player
                         EngineHost.Frame();
                         break;
                     case "wait":
-                        EngineHost.Run(Number(parts, 1, 1f));
+                        float seconds = Number(parts, 1, float.NaN);
+                        if (float.IsNaN(seconds)) { Console.WriteLine("no seconds " + Arg(parts, 1)); return; }
+                        EngineHost.Run(seconds);
                         break;
                     case "key":
                         KeyCode key;
@@ -60,7 +62,7 @@ namespace Player
                         if (!Select(Arg(parts, 1), (int)Number(parts, 2, 0f))) Console.WriteLine("no dropdown " + Arg(parts, 1));
                         break;
                     case "answer":
-                        if (!NPBinding.UI.Answer(string.Join(" ", parts.Skip(1)))) Console.WriteLine("no dialog open");
+                        NPBinding.UI.Answer(string.Join(" ", parts.Skip(1))); // says itself what it cannot do
                         EngineHost.Frame();
                         break;
                     case "show":

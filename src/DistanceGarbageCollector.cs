@@ -17,8 +17,6 @@ public class DistanceGarbageCollector : MonoBehaviour
     private readonly List<PoolObject> _objects = new List<PoolObject>();
     private float _nextCheck;
 
-    public int Count { get { return _objects.Count; } }
-
     public void AddObject(PoolObject po)
     {
         if (po != null && !_objects.Contains(po))

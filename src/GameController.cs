@@ -64,7 +64,7 @@ public class GameController : MonoBehaviour
 
     void UI_OnButtonClicked(Assets.Scripts.Enum.ButtonEnum btn)
     {
-        // The first-play dialog opens only in the Init state; closing it starts the car
+        // The first-play dialog opens only in the Start state; closing it starts the car
         // accelerating.
         if (btn == Assets.Scripts.Enum.ButtonEnum.Start && _fsm.State==GameState.Start)
         {

@@ -47,30 +47,29 @@ public class MusicController : MonoBehaviour, IGameStateDependent
         switch (obj)
         {
             case GameState.Accelerating:
-                StopOtherMusics();
+                StopOtherMusics(Driving);
                 
                 break;
             case GameState.Driving:
-                StopOtherMusics();
+                StopOtherMusics(Driving);
                 
                 break;
             case GameState.Fighting:
-                StopOtherMusics();
+                StopOtherMusics(Fighting);
                 
                 break;
             case GameState.Crashing:
-                StopOtherMusics();
+                StopOtherMusics(GameOver);
                 
                 break;
         }
     }
 
-    private void StopOtherMusics()
+    private void StopOtherMusics(AudioSource music)
     {
-        // All four sources stop on each handled state change; nothing here starts a new one.
-        Start.Stop();
-        Driving.Stop();
-        Fighting.Stop();
-        GameOver.Stop();
+        // The other sources stop on each handled state change; the state's music plays on, or starts.
+        foreach (var other in new[] { Start, Driving, Fighting, GameOver })
+            if (other != music) other.Stop();
+        if (!music.isPlaying) music.Play();
     }
 }

@@ -65,7 +65,8 @@ namespace Player
             Ui.Button("Leaderboard", canvas, controller, "OnClickLeaderboard");
             Ui.Button("Achievement", canvas, controller, "OnClickAchievement");
 
-            // The offers: the reward crate first (it wins when the reward target is reached), each hidden until activated
+            // The offers: the reward crate first (it wins when the reward target is reached), each hidden until activated.
+            // OfferBehaviour's conditions: the reward's own; the video's bonus tiers lie under 20 coins; the buy offer the rest.
             var crate = Offer("RewardOffer", canvas, Cond.RewardTargetReached);
             var spawn = Obj("PriceSpawnPoint", crate);
             var crateOffer = crate.Add<ProgressRewardOffer>("PriceSpawnPoint", spawn.transform,
@@ -95,7 +96,7 @@ namespace Player
                 .Set("RewardProgress", rewardBar).Set("RewardText", rewardText)
                 .Set("EnableOnLoaded", new[] { reset.gameObject, menu.gameObject }).Set("OfferActivateDelay", 2f)
                 .Set("Offers", new[] { crate, video, buy }).Set("ZoomInPanels", new[] { result, coins, reward })
-                .Set("ShareMessage", "I drove {0:0} m down the zombie road in " + GameConstants.Build.Title + "! Can you beat it?");
+                .Set("ShareMessage", "I drove {0:0} m down the zombie road! Can you beat it?");
         }
 
         static AudioClipConfig Sound(string name, EventEnum e, float length)

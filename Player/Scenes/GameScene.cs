@@ -133,7 +133,7 @@ namespace Player
             var musicDriving = MusicSource(music, "MusicDriving", false);
             var musicFighting = MusicSource(music, "MusicFighting", false);
             var musicGameOver = MusicSource(music, "MusicGameOver", false);
-            music.Add<MusicController>("Start", musicStart, "Driving", musicDriving, "Fighting", musicFighting, "GameOver", musicGameOver);
+            var musicController = music.Add<MusicController>("Start", musicStart, "Driving", musicDriving, "Fighting", musicFighting, "GameOver", musicGameOver);
 
             var audio = Scenes.Obj("AudioController", controllers);
             var soundPool = Scenes.Obj("SoundPool", audio).Add<StandardPool>("Prefab", p.SoundSource);
@@ -237,14 +237,11 @@ namespace Player
             var fightCam = Scenes.Obj("FightCamera", fightGo);
             fightCam.transform.localPosition = new Vector3(0f, 8f, -12f);
             fightCam.Add<Camera>().enabled = false;
-            var orbit = fightCam.Add<FightCameraBehavior>("RotateAmount", 15f);
-            orbit.enabled = false;
-            // The Swap button's persistent calls: the fight camera orbits the fight
-            fight.OnDriverSwap.AddListener(d => { orbit.SetTarget(fightGo); orbit.enabled = true; });
+            fightCam.Add<FightCameraBehavior>("RotateAmount", 15f).enabled = false; // nothing in the code gives it a target
 
             var play = Scenes.Obj("PlaySceneController", controllers).Add<PlaySceneController>("CarSpawnPoint", carSpawn.transform,
                 "InitScene", initScene, "FightScene", fight, "Boundaries", boundaries, "Blocks", blocks, "Astar", astar,
-                "Screenshots", screenshots, "BuildAheadDistance", 100f, "FightDelay", 1f, "GameOverDelay", 2f);
+                "Screenshots", screenshots, "Music", musicController, "BuildAheadDistance", 100f, "FightDelay", 1f, "GameOverDelay", 2f);
 
             gameController.Set("BindRootObjects", new[] { controllers, canvasGo });
             gameController.Set("OrientationChange", ui.Orientation);
@@ -678,6 +675,7 @@ namespace Player
             // The driver waiting beside the car at the start
             CharWaitingDriver = CharacterBase("WaitingDriver", CharType.WaitingDriver);
             CharWaitingDriver.Add<JumpBehaviour>("JumpHeight", 1.5f, "JumpDuration", 0.5f);
+            CharWaitingDriver.Add<CharacterController>().center = new Vector3(0f, 0.9f, 0f);
             CharWaitingDriver.Add<RandomWaitingDriverAnimation>(
                 "IdleTypesMale", new[] { DriverAnimation.Idle, DriverAnimation.CrossedArms, DriverAnimation.HandOnHips, DriverAnimation.CheckWatch, DriverAnimation.Smoking, DriverAnimation.LeaningAgainstWall },
                 "IdleTypesFemale", new[] { DriverAnimation.Idle, DriverAnimation.CrossedArms, DriverAnimation.HandOnHips, DriverAnimation.CheckWatch },
@@ -1084,7 +1082,9 @@ namespace Player
             var loginText = GameScene.Ui.Tmp("LoginText", buttons["Login"].gameObject, "Login");
             controller.Set("LoginBtnText", loginText);
             controller.Set("ShowOnlyForLoggedInUsers", new[] { buttons["Highscores"].gameObject, buttons["Achievements"].gameObject, username.gameObject });
-            controller.Set("ShowOnlyForLoggedOutUsers", new GameObject[0]);
+            var signIn = GameScene.Ui.Tmp("SignInPlease", menu, "");
+            signIn.gameObject.Add<I2.Loc.Localize>("Term", "Text/sign in please");
+            controller.Set("ShowOnlyForLoggedOutUsers", new[] { signIn.gameObject });
         }
     }
 }

@@ -1,7 +1,6 @@
 // Scenes "upgrades" (the garage) and "crates" (the crate list): what the editor's scene files would hold.
 using Assets;
 using Assets._syriLor;
-using Assets.Enum;
 using Assets.Scripts.Test;
 using Assets.Upgrades;
 using DG.Tweening;
@@ -13,7 +12,8 @@ using Ui = Player.GameScene.Ui;
 
 namespace Player
 {
-    /// <summary>The crate list's rows: one per saved crate, made and started when the scene starts.</summary>
+    /// <summary>The crate list's rows: one per saved crate, made and started when the scene starts (the host's part:
+    /// nothing in the game's code makes them).</summary>
     public class CrateList : MonoBehaviour
     {
         public CrateListItemController ItemPrefab;
@@ -49,15 +49,9 @@ namespace Player
             Obj("EventSystem").Add<EventSystem>();
 
             controllers = Obj("Controllers");
-            var waiting = Prefab("WaitingDriver");
-            waiting.Add<Animator>();
-            GamePrefabs.AddSkins(waiting);
-            waiting.Add<CharTransformer>("CurrentType", CharType.WaitingDriver, "Skin", GamePrefabs.Skins[0]);
-            waiting.Add<JumpBehaviour>("JumpHeight", 1.5f, "JumpDuration", 0.5f);
-            waiting.Add<CharacterController>().center = new Vector3(0f, 0.9f, 0f);
-            Obj("PrefabList", controllers).Add<PrefabList>("CharWaitingDriver", waiting, "CratesBySize", p.CratesBySize,
+            Obj("PrefabList", controllers).Add<PrefabList>("CharWaitingDriver", p.CharWaitingDriver, "CratesBySize", p.CratesBySize,
                 "LoadingPanel", p.LoadingPanel, "CharAttackDriver", p.CharAttackDriver, "TapCircleItem", p.TapCircleItem,
-                "CarMaterial", p.CarMaterial, "CarTransparentMaterial", p.CarTransparentMaterial, "CarConfigList", GameManager.Instance.CarConfig);
+                "CarMaterial", p.CarMaterial, "CarTransparentMaterial", p.CarTransparentMaterial);
             Obj("LoadingController", controllers).Add<LoadingController>();
 
             var canvas = Obj("Canvas", null, "Canvas");
@@ -172,12 +166,12 @@ namespace Player
             var menuController = menu.gameObject.Add<UpgradesMenuButtonController>("GeneralLight", sun, "ItemLight", itemLight, "FadeSpeed", 0.5f,
                 "GeneralIntensityLow", 0.3f, "ItemIntensityLow", 0.2f, "HideOnMenu", new[] { buttons, panel, top });
             menu.gameObject.Add<PersistentCall>("Button", menu, "Target", menuController, "Method", "OnClickMenu");
-            buttons.Add<UpgradeButtonsBehaviour>("AnimateButtonComponents", new[] { upgrade.transform, action.transform, instant.transform },
+            item.Buttons = buttons.Add<UpgradeButtonsBehaviour>("AnimateButtonComponents", new[] { upgrade.transform, action.transform, instant.transform },
                 "AnimateButtonMoveOutOfSight", new Vector3(0f, -400f, 0f), "Easing", Ease.OutElastic, "Speed", 0.6f, "Period", 0.3f,
                 "Amplitude", 1f, "TimeBetweenButtons", 0.1f, "DelayBeforeShowingButtons", 0.5f);
 
             controller.Set("InAppPurchases", purchases).Set("ActiveItemBehaviour", item)
-                .Set("HideOnChestOpening", new[] { buttons, menu.gameObject, addCredits.gameObject, lockGo });
+                .Set("HideOnChestOpening", new[] { buttons, menu.gameObject, addCredits.gameObject, lockGo, sun.gameObject });
         }
 
         static void BuildCrates()

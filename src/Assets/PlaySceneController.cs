@@ -28,6 +28,8 @@ namespace Assets
         public AstarPath Astar;
         public LayerMask FloorLayer;
         public ScreenshotComposer Screenshots;
+        [Tooltip("Its driving music is the one whose pitch the car's engine sound sets")]
+        public MusicController Music;
         [Tooltip("The road is built at least this far ahead of the car")]
         public float BuildAheadDistance = 100f;
         [Tooltip("Seconds stopped at a warehouse before the fight starts")]
@@ -65,6 +67,9 @@ namespace Assets
             car.transform.position = CarSpawnPoint.position;
             _car = car.GetComponent<ICarController>();
             _car.OnCollided += CarCollided;
+            var engineSound = car.GetComponent<CarEngineSound>();
+            if (engineSound != null && Music != null)
+                engineSound.DrivingMusic = Music.Driving;
 
             Events.AddListener(this, EventEnum.DriverFlyingMale, DriverThrown);
             Events.AddListener(this, EventEnum.DriverFlyingFemale, DriverThrown);

@@ -57,6 +57,7 @@ namespace Game.Tests
             Assert.Equal(warehouse.StopLine.transform.position.z + 13f, car.z);
             Run("wait 3");
             Assert.Equal(GameState.Fighting, State);
+            Assert.True(Find<MusicController>().Fighting.isPlaying);
             Assert.True(warehouse.CurrentBlock.Building.GetComponent<Collider>().enabled);
             Assert.True(AstarPath.active.gameObject.activeSelf);
             Assert.Equal(car.z, AstarPath.active.astarData.gridGraph.center.z);
@@ -186,6 +187,15 @@ namespace Game.Tests
             Assert.Equal((AttackResultEnum.Reloading, 6f), (fighter.Attack().Result, tough.Health));
             Fight.Shoot(tough);
             Assert.Equal(6f, tough.Health);
+
+            // In a fight a tap with every bullet shot asks for a reload (the fighter's Start fills it up first).
+            int asked = 0;
+            Events.AddListener(Fight, EventEnum.TapButReloadRequired, o => asked++);
+            Fight.Set("_fighting", true);
+            GameSceneTests.Tap(0f);
+            while (fighter.Bullets > 0) fighter.Attack();
+            GameSceneTests.Tap(0f);
+            Assert.Equal(1, asked);
         }
     }
 }

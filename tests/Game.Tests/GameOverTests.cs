@@ -82,13 +82,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnlyTheFirstShareCounts()
+        public void OnlyTheFirstShareCountsAndScoresAreReported()
         {
+            Start("gameover");
+            NPBinding.GameServices.LocalUser.Authenticate(null);
             SetRun(0, 2500);
-            var output = Start("gameover", "click Share", "click Share");
+            var output = Run("scene gameover", "click Share", "click Share", "click Leaderboard", "click Achievement");
             Assert.Contains("[Share] text: I drove 2500 m", output);
             Assert.Contains("image: " + GameConstants.GetScreenshotPath(), output);
             Assert.Equal(1, Saved.ScreensShared);
+            Assert.Contains("[Leaderboards] leaderboardBestDistance=2500, leaderboardTotalDistance=2,", output);
+            Assert.Contains("[Achievements] achievementDrive1Km=100%, achievementDrive5Km=50%, achievementDrive100KmTotal=2.5%, achievementShareScreen=100%", output);
         }
 
         [Fact]

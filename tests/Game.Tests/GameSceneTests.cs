@@ -16,6 +16,16 @@ namespace Game.Tests
         internal static GameState State { get { return GameController.Instance.Fsm.State; } }
         static string Hud(string name) { return Host.Text(name); }
 
+        /// <summary>A press of the mouse at that screen x for one frame, then a second's driving.</summary>
+        internal static void Tap(float x)
+        {
+            Input.SetMousePosition(new Vector2(x, Screen.height / 2f));
+            Input.SetMouseButton(0, true);
+            EngineHost.Frame();
+            Input.SetMouseButton(0, false);
+            EngineHost.Run(1f);
+        }
+
         /// <summary>Starts the run through the start screen; the road ahead gets no obstacles and no warehouse.</summary>
         void Drive(params string[] commands)
         {
@@ -40,7 +50,12 @@ namespace Game.Tests
             Assert.StartsWith("The dead walk the roads.", Hud("IntroText"));
             var waiting = Car.GetDriverz().ToArray();
             Assert.True(waiting.Length > 0 && waiting.All(d => d != null && d.activeInHierarchy));
-            Run("click Start");
+            var music = Find<MusicController>();
+            Assert.True(music.Start.isPlaying);
+            var sign = Host.Find("TitleSign")[0].transform;
+            float signY = sign.position.y;
+            Run("click Start", "wait 0.5");
+            Assert.True(sign.position.y > signY + 2f);
             Assert.NotNull(Hud("FirstPlayText"));
             Assert.Equal(GameState.Start, State);
             Assert.Equal(CarState.Waiting, Car.Fsm.State);
@@ -52,6 +67,7 @@ namespace Game.Tests
             Assert.True(CarPos.z > GameScene.CarStart.z + 20f);
             Assert.Empty(Host.Find("TitleSign"));
             Assert.Empty(Host.Find("StartBarrier"));
+            Assert.True(music.Driving.isPlaying && !music.Start.isPlaying);
         }
 
         [Fact]
@@ -63,6 +79,11 @@ namespace Game.Tests
             Assert.Equal(x + 0.5f, CarPos.x);
             Run("click Left", "wait 1", "click Left", "wait 1");
             Assert.Equal(x - 0.5f, CarPos.x);
+            // The mouse held on a half of the screen steers to that side.
+            Tap(Screen.width * 0.75f);
+            Assert.Equal(x, CarPos.x);
+            Tap(Screen.width * 0.25f);
+            Assert.Equal(x - 0.5f, CarPos.x);
 
             var road = Find<RoadBlockRepeater>();
             Run("wait 10");
@@ -72,6 +93,11 @@ namespace Game.Tests
             int meters = Mathf.FloorToInt(Car.TotalDistance);
             Assert.Equal(meters, PlaySceneController.Instance.Stats.MetersDrivenTotal);
             Assert.InRange(int.Parse(Hud("Distance").Split(' ')[0]), meters - 60, meters);
+            // Near top speed the engine plays its last clip and the driving music is pitched up.
+            Assert.Same(Car.GameObject.GetComponent<CarEngineSound>().ClipByRpm.Last(), Car.GameObject.GetComponent<AudioSource>().clip);
+            var music = Find<MusicController>().Driving;
+            Assert.True(music.isPlaying);
+            Assert.InRange(music.pitch, 1.09f, 1.12f);
         }
 
         [Fact]
@@ -81,7 +107,10 @@ namespace Game.Tests
             Place("Coin", 8f);
             Place("Crate", 14f);
             Place("Zombie", 20f);
+            int zombieHits = 0;
+            Events.AddListener(Find<GameController>(), EventEnum.ZombieHitOnRoad, o => zombieHits++);
             Run("wait 2");
+            Assert.Equal(1, zombieHits);
             var stats = PlaySceneController.Instance.Stats;
             Assert.Equal((1, 1), (stats.CreditsCollected, stats.ZombiesTotal));
             Assert.Equal(8.5f, Car.Damage);
@@ -99,6 +128,7 @@ namespace Game.Tests
             Run("wait 2");
             Assert.Equal(CarState.Crash, Car.Fsm.State);
             Assert.Equal(GameState.Crashing, State);
+            Assert.True(Find<MusicController>().GameOver.isPlaying);
             var stats = PlaySceneController.Instance.Stats;
             Run("wait 4");
             Assert.Equal("gameover", SceneManager.GetActiveScene().name);

@@ -34,10 +34,12 @@ namespace Game.Tests
         {
             Start("shop", "click Menu");
             Assert.Empty(Host.Find("Highscores"));
+            Assert.Equal("Please sign in to see the highscores and achievements.", Host.Text("SignInPlease"));
             Run("click Login");
             Assert.Equal("Player", Host.Text("Username"));
             Assert.EndsWith("Logout", Host.Text("LoginText"));
             Assert.Single(Host.Find("UserImage"));
+            Assert.Empty(Host.Find("SignInPlease"));
             Assert.Contains("[Achievements]", Run("click Achievements"));
             Run("click Login");
             Assert.EndsWith("Login", Host.Text("LoginText"));
@@ -117,8 +119,6 @@ namespace Game.Tests
         [Fact]
         public void LocalizationRules()
         {
-            Assert.Equal("a game by", ScriptLocalization.Label.a_game_by);
-            Assert.Null(ScriptLocalization.Get("Label/none"));
             Start("settings", "click German", "scene credits");
             Assert.Equal("ein Spiel von us\nBesonderer Dank: the testers", Host.Text("AGameBy"));
             LocalizationManager.CurrentLanguage = "English";

@@ -121,7 +121,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Tools_EveryCharacterChangesType_KeepingItsSkin()
+        public void Tools_EveryCharacterChangesType_SpawnerArrangerAndCameraStep()
         {
             Start("tools", "click SpawnZombie");
             var skins = Chars().Select(c => c.Skin).OrderBy(s => s).ToArray();
@@ -136,12 +136,8 @@ namespace Game.Tests
                 Assert.Equal(skins, chars.Select(c => c.Skin).OrderBy(s => s));
             }
             Assert.Empty(EngineHost.Errors);
-        }
 
-        [Fact]
-        public void Tools_SpawnerArrangerAndCameraStep()
-        {
-            Start("tools", "click SpawnDriver", "click StepRight");
+            Run("click SpawnDriver", "click StepRight");
             var driver = Host.Find("WaitingDriver(Clone)").Single().transform.position;
             Assert.InRange(driver.x, -10f, 10f);
             Assert.InRange(driver.z, 8f, 16f);

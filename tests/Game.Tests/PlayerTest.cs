@@ -17,6 +17,7 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
             EngineHost.Reset();
+            UnityEngine.Random.InitState(1);
         }
 
         /// <summary>Starts the Player in that scene and carries out the commands; returns what they printed.</summary>

@@ -32,8 +32,13 @@ namespace Game.Tests
         public void BrowseWithTheTutorialChain()
         {
             Start("upgrades");
+            var button = Host.Find("Upgrade")[0].transform;
+            var place = button.position;
             Assert.NotNull(Host.Text("FirstUpgradesText"));
-            Run("click Ok");
+            Run("wait 0.1");
+            Assert.NotEqual(place, button.position);
+            Run("wait 2", "click Ok");
+            Assert.Equal(place, button.position);
             Assert.NotNull(Host.Text("SwipeRightText"));
 
             Run("swipe left");

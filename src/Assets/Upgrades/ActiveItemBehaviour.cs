@@ -1,7 +1,6 @@
 namespace Assets.Upgrades
 {
     using System.Collections;
-    using System.Linq;
     using TMPro;
     using UnityEngine;
 
@@ -22,6 +21,7 @@ namespace Assets.Upgrades
         public TextMeshProUGUI UpgradeButtonText;
         public GameObject ActionButton;
         public TextMeshProUGUI ActionButtonText;
+        public UpgradeButtonsBehaviour Buttons;
 
         /// <summary>
         /// Seconds each item of an opened crate is shown before and after it gets its part.
@@ -46,6 +46,8 @@ namespace Assets.Upgrades
             _camFollow.Target = item.GameObject.transform;
             LockPanel.SetInfo(item);
             ShowItem();
+            // The buttons fly in again for each item, once they were placed (0.05 s after their Start).
+            Buttons.Invoke("Show", 0.1f);
 
             // A crate counts down, so its data and buttons are refreshed each second.
             CancelInvoke("IntervalUpdate");
@@ -135,19 +137,9 @@ namespace Assets.Upgrades
             {
                 go.SetActive(false);
             }
-            Controller.DirectionalLight.gameObject.SetActive(false);
 
             foreach (UpgradeItem content in crate.UnlockedCrateContents)
             {
-                bool shown = Controller._categories.Any(c => c.FindItemIndex(content.Id) > -1);
-                if (!shown)
-                {
-                    // No category shows this item (a weapon): the part goes straight to the save.
-                    content.Parts++;
-                    MessageController.Instance.Add("+1<sprite=\"iconlist\" name=\"Gear\"> " + content.Id);
-                    continue;
-                }
-
                 Controller.SetActiveItem(content.Id);
                 yield return new WaitForSeconds(CrateItemDelay);
                 UpgradeButtonClick(true, false);
@@ -156,7 +148,8 @@ namespace Assets.Upgrades
 
             crateCategory.DeleteCurrentCrate();
             SaveLoadManager.Save();
-            // UnlockDone is private to the controller; it turns the light back on.
+            // UnlockDone (private) turns the light, hidden with HideOnChestOpening, back on; the reload
+            // undoes the rest (navigation, hidden objects, the opened crate's object).
             Controller.SendMessage("UnlockDone");
             LoadingController.Instance.Load("upgrades", false, false, true);
         }

@@ -270,6 +270,7 @@ namespace Assets.Scripts.Car
 
             if (collisionType == CollideableProp.CollisionTypeEnum.Zombie)
             {
+                Events.Post(this, EventEnum.ZombieHitOnRoad);
             }
 
             if (collisionType == CollideableProp.CollisionTypeEnum.SpeedUp)

@@ -32,8 +32,6 @@ namespace Assets._SYRILOR.Pool
             }
         }
 
-        public bool IsPlaying { get { return _config != null; } }
-
         /// <summary>
         /// A clipIndex of -1 picks a random clip of the config; other indices wrap around.
         /// </summary>

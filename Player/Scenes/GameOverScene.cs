@@ -18,10 +18,7 @@ namespace Player
         static void BuildGameOver()
         {
             var p = GameScene.Prefabs;
-            var cam = Obj("Main Camera", null, "MainCamera");
-            cam.transform.position = new Vector3(0f, 1f, -10f);
-            cam.Add<Camera>();
-            cam.Add<AudioListener>();
+            MainCamera(new Vector3(0f, 1f, -10f));
             Obj("EventSystem").Add<EventSystem>();
 
             var controllers = Obj("Controllers");

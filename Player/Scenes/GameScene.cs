@@ -103,11 +103,7 @@ namespace Player
             street.Add<Light>().type = LightType.Point;
             street.Add<LightEffectFlickering>("ChangeIntervalRange", new Vector2(0.05f, 1f), "IntensityRange", new Vector2(5f, 8f));
 
-            var camGo = Scenes.Obj("Main Camera", null, "MainCamera");
-            camGo.transform.position = CarStart + new Vector3(0f, 7f, -11f);
-            camGo.transform.rotation = Quaternion.Euler(22f, 0f, 0f);
-            camGo.Add<Camera>();
-            camGo.Add<AudioListener>();
+            var camGo = Scenes.MainCamera(CarStart + new Vector3(0f, 7f, -11f), 22f);
             camGo.Add<CameraFilterPack_Edge_Golden>().enabled = false;
             camGo.Add<CameraEffects>("MainLight", sunLight);
             camGo.Add<CameraController>("SideFollowSpeed", 5f);

@@ -20,10 +20,7 @@ namespace Player
         static GameObject MenuBase(out ButtonController buttons)
         {
             var p = GameScene.Prefabs;
-            var cam = Obj("Main Camera", null, "MainCamera");
-            cam.transform.position = new Vector3(0f, 1f, -10f);
-            cam.Add<Camera>();
-            cam.Add<AudioListener>();
+            MainCamera(new Vector3(0f, 1f, -10f));
             Obj("EventSystem").Add<EventSystem>();
             var c = Obj("Controllers");
             GameScene.BuildPrefabList(Obj("PrefabList", c), p);
@@ -113,11 +110,8 @@ namespace Player
         {
             var active = new Material("PrizeActive");
             var fade = new Material("PrizeFade");
-            var camGo = Obj("Main Camera", null, "MainCamera");
-            camGo.transform.position = new Vector3(0f, 6f, -8f);
-            camGo.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
-            var cam = camGo.Add<Camera>();
-            camGo.Add<AudioListener>();
+            var camGo = MainCamera(new Vector3(0f, 6f, -8f), 30f);
+            var cam = camGo.GetComponent<Camera>();
             Obj("EventSystem").Add<EventSystem>();
 
             // The dice waiting to be thrown: one shows at first

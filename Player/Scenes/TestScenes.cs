@@ -23,11 +23,7 @@ namespace Player
         static GameObject Stage(Vector3 camPos)
         {
             Obj("Directional Light").Add<Light>().type = LightType.Directional;
-            var cam = Obj("Main Camera", null, "MainCamera");
-            cam.transform.position = camPos;
-            cam.transform.rotation = Quaternion.Euler(25f, 0f, 0f);
-            cam.Add<Camera>();
-            cam.Add<AudioListener>();
+            var cam = MainCamera(camPos, 25f);
             Obj("EventSystem").Add<EventSystem>();
             var p = P;
             Obj("EffectController").Add<EffectController>("BloodSplatterPrefab", p.BloodSplatter, "CoinPickupPrefab", p.CoinPickup,

@@ -41,10 +41,7 @@ namespace Player
             sunGo.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
             sun = sunGo.Add<Light>();
             sun.type = LightType.Directional;
-            var cam = Obj("Main Camera", null, "MainCamera");
-            cam.transform.position = new Vector3(0f, 3f, -8f);
-            cam.Add<Camera>();
-            cam.Add<AudioListener>();
+            var cam = MainCamera(new Vector3(0f, 3f, -8f));
             cam.Add<CameraFollowAndLookAt>("MoveSpeed", 3f, "LookSpeed", 3f);
             Obj("EventSystem").Add<EventSystem>();
 

@@ -6,11 +6,10 @@ using UnityEngine;
 
 /// <summary>
 /// Gives pooled objects back once the car has left them Distance units behind along z. The car is
-/// Target when set, else the play scene's car.
+/// the play scene's car.
 /// </summary>
 public class DistanceGarbageCollector : MonoBehaviour
 {
-    public Transform Target;
     public float Distance = 50;
     public float CheckInterval = 0.5f;
 
@@ -61,10 +60,6 @@ public class DistanceGarbageCollector : MonoBehaviour
 
     private Transform GetCar()
     {
-        if (Target != null)
-        {
-            return Target;
-        }
         if (PlaySceneController.Instance == null)
         {
             return null;

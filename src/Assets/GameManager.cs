@@ -1,6 +1,4 @@
-using System.Linq;
 using Assets.Config;
-using Assets.Enum;
 using Assets.Scripts.Game;
 using Newtonsoft.Json;
 using SG;
@@ -74,13 +72,6 @@ namespace Assets
                 return;
             }
             SaveGame.AddMissingItems(CarConfig, DriverConfig, WeaponConfig);
-            // A run needs an active car: without one the first unlocked car becomes active.
-            if (SaveGame.GetActiveItems(UpgradeItemType.Car).Count == 0)
-            {
-                var car = SaveGame.GetItems(UpgradeItemType.Car).FirstOrDefault(o => o.Unlocked);
-                if (car != null)
-                    car.IsActive = true;
-            }
         }
 
         /// <summary>

@@ -34,28 +34,17 @@ namespace Assets
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            // Written beside and then moved over the old file, so a failed write keeps the last save.
-            string temp = FilePath + ".tmp";
-            File.WriteAllText(temp, JsonConvert.SerializeObject(GameManager.Instance.SaveGame, Settings));
-            File.Move(temp, FilePath, true);
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(GameManager.Instance.SaveGame, Settings));
         }
 
         /// <summary>
-        /// The saved game, or null when there is none or it cannot be read.
+        /// The saved game, or null when there is none.
         /// </summary>
         public static SaveGame Load()
         {
             if (!File.Exists(FilePath))
                 return null;
-            try
-            {
-                return JsonConvert.DeserializeObject<SaveGame>(File.ReadAllText(FilePath), Settings);
-            }
-            catch (Exception e)
-            {
-                Debug.LogWarning("save game unreadable, starting a new one: " + e.Message);
-                return null;
-            }
+            return JsonConvert.DeserializeObject<SaveGame>(File.ReadAllText(FilePath), Settings);
         }
 
         private class SaveGameContractResolver : DefaultContractResolver

@@ -38,17 +38,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnreadableSaveFileGivesNewSaveGame()
-        {
-            File.WriteAllText(SaveLoadManager.FilePath, "{ not a save game");
-            var save = GameManager.Instance.SaveGame;
-            foreach (var type in new[] { UpgradeItemType.Car, UpgradeItemType.Driver, UpgradeItemType.Weapon })
-                Assert.Equal(1, save.GetItems(type)[0].Level);
-            Assert.True(save.GetItems(UpgradeItemType.Car)[0].IsActive);
-            Assert.Empty(save.Crates);
-        }
-
-        [Fact]
         public void AddStatisticsMergesRunAsGameOverReadsIt()
         {
             var totals = new Statistics { CreditsCollected = 200, CurrentCredits = 150, TimesPlayed = 3, MetersDrivenTotal = 5000, MetersDrivenMax = 2000, ZombiesTotal = 40, ZombiesMax = 12, RewardProgress = 85, FightDifficulty = 1.2f };

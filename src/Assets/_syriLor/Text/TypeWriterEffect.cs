@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Assets._syriLor.Text
 {
     /// <summary>
-    /// Once enabled, types the text of its TextMesh Pro text (or UI Text) out letter by letter,
+    /// Once enabled, types the text of its TextMesh Pro text out letter by letter,
     /// LetterDelay seconds apart. Rich text tags appear whole. A text set by others while typing
     /// starts the typing again; disabling it shows the whole text.
     /// </summary>
@@ -13,7 +13,6 @@ namespace Assets._syriLor.Text
         public float LetterDelay = 0.03f;
 
         private TMP_Text _tmp;
-        private UnityEngine.UI.Text _text;
         private string _fullText = string.Empty;
         private string _written;
         private int _shown;
@@ -23,19 +22,17 @@ namespace Assets._syriLor.Text
 
         private string Current
         {
-            get { return _tmp != null ? _tmp.text : _text != null ? _text.text : null; }
+            get { return _tmp != null ? _tmp.text : null; }
             set
             {
                 _written = value;
                 if (_tmp != null) _tmp.text = value;
-                else if (_text != null) _text.text = value;
             }
         }
 
         void OnEnable()
         {
             _tmp = GetComponent<TMP_Text>();
-            _text = GetComponent<UnityEngine.UI.Text>();
             Restart(Current);
         }
 
@@ -58,7 +55,7 @@ namespace Assets._syriLor.Text
 
         void Update()
         {
-            if (_tmp == null && _text == null)
+            if (_tmp == null)
             {
                 return;
             }

@@ -12,25 +12,6 @@ using Ui = Player.GameScene.Ui;
 
 namespace Player
 {
-    /// <summary>The crate list's rows: one per saved crate, made and started when the scene starts (the host's part:
-    /// nothing in the game's code makes them).</summary>
-    public class CrateList : MonoBehaviour
-    {
-        public CrateListItemController ItemPrefab;
-
-        void Start()
-        {
-            int i = 0;
-            foreach (var crate in GameManager.Instance.SaveGame.Crates)
-            {
-                var item = Instantiate(ItemPrefab, transform);
-                item.name = "Crate" + ++i;
-                item.transform.localPosition = new Vector3(0f, -260f * i, 0f);
-                item.Init(crate);
-            }
-        }
-    }
-
     public static partial class Scenes
     {
         /// <summary>Camera, lights, event system, the controllers every screen has; returns the canvas.</summary>
@@ -190,7 +171,7 @@ namespace Player
                 "LockIcon", Ui.Panel("LockIcon", row), "Img", img.transform,
                 "ScaleByCrateSize", new[] { 0.6f, 0.8f, 1f, 1.2f }, "RotationByCrateSize", new[] { new Vector3(0f, 200f, 0f), new Vector3(0f, 200f, 0f), new Vector3(10f, 210f, 0f), new Vector3(10f, 210f, 0f) });
             row.Add<PersistentCall>("Button", open, "Target", rowController, "Method", "ClickOpen");
-            Ui.Panel("CrateList", canvas).Add<CrateList>("ItemPrefab", rowController);
+            Ui.Panel("CrateList", canvas).Add<CrateListController>("ItemPrefab", rowController, "CrateSpacer", new Vector3(0f, -260f, 0f));
 
             var dice = Obj("TestDiceGame", controllers).Add<TestDiceGame>();
             foreach (var size in new[] { "Small", "Medium", "Large", "Huge" })

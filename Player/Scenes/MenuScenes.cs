@@ -177,6 +177,7 @@ namespace Player
             Labeled("RemoveDice", camp, diceController, "RemoveDice", "-");
             Labeled("ShowPrizes", camp, prizeListCamera, "StartMoving", "Prizes");
             Labeled("StopPrizes", camp, prizeListCamera, "StopAndRestoreCamPos", "Back");
+            Labeled("PrizeTarget", camp, null, null, "Middle").onClick.AddListener(() => prizeListCamera.SetTarget(0.5f));
             var throwing = Ui.Panel("ThrowPanel", canvas);
             throwing.Add<UiElementVisibility>("StartScreen", false, "DiceStart", true, "DiceThrowing", true);
             Ui.Tmp("ThrowText", throwing, "Throwing...");

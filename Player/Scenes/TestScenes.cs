@@ -212,7 +212,9 @@ namespace Player
             Box("Coin", new Vector3(-2f, 1f, 15f), new Vector3(0.8f, 0.8f, 0.2f)).Add<CollideableProp>(
                 "CollisionType", CollideableProp.CollisionTypeEnum.Coin, "CollisionEffect", CollideableProp.CollisionEffectEnum.Pickup);
             Box("Wall", new Vector3(0f, 2f, 40f), new Vector3(20f, 4f, 1f));
-            Ui.Button("Start", Canvas(true), car.GetComponent<CarDrivingBehavior>(), "StartDriving");
+            var canvas = Canvas(true);
+            Ui.Button("Start", canvas, car.GetComponent<CarDrivingBehavior>(), "StartDriving");
+            UiText("Angle", canvas).gameObject.Add<TestCarAngle>("Car", car);
         }
 
         // ---- road sections: the generator's test sections, the repeating sections and the building blocks

@@ -114,6 +114,10 @@ namespace Game.Tests
             Assert.Same(prizes.FadeMaterial, prizes.Targets[0].GetComponentInChildren<MeshRenderer>().material);
             Assert.Single(Host.Find("PrizeCar(Clone)"));
             Assert.Same(prizes.ActiveMaterial, Host.Find("Digit3(Clone)")[0].GetComponent<MeshRenderer>().material);
+
+            // The target button sends the prize camera half way from the list's start to its end, where it stays.
+            Run("click PrizeTarget", "click ShowPrizes", "wait 4");
+            Assert.Equal(new Vector3(10f, 5f, 14f), Find<PrizeListCamera>().Cam.transform.position);
         }
 
         [Fact]

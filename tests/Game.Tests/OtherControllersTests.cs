@@ -76,23 +76,23 @@ namespace Game.Tests
             Start("carcontroller", "click Start", "wait 0.5");
             var car = Find<CarController>().transform;
             var mesh = car.Find("Mesh");
-            Assert.Equal(0f, car.position.x);
+            Assert.Equal("r:0.0d x:0.0", Host.Text("Angle"));
             Assert.True(car.position.z > 4.5f);
 
             Run("key LeftArrow", "wait 0.3");
             Assert.InRange(mesh.eulerAngles.z, 1f, 45f);
             Run("wait 1");
-            Assert.Equal(-2f, car.position.x, 3);
+            Assert.Equal("r:0.0d x:-2.0", Host.Text("Angle"));
             Assert.Equal(0f, mesh.eulerAngles.z, 3);
             Run("key RightArrow", "wait 1");
-            Assert.Equal(0f, car.position.x, 3);
+            Assert.Equal("r:0.0d x:0.0", Host.Text("Angle"));
 
             Run("wait 3");
             float z = car.position.z;
             Assert.InRange(z, 36f, 37.5f);
             Run("key LeftArrow", "wait 1");
             Assert.Equal(z, car.position.z);
-            Assert.Equal(0f, car.position.x, 3);
+            Assert.Equal("r:0.0d x:0.0", Host.Text("Angle"));
             Assert.False(car.GetComponent<CarInputBehavior>().enabled);
         }
 

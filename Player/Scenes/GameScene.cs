@@ -61,7 +61,7 @@ namespace Player
     /// <summary>The builders of scene "game" and of the prefabs it uses.</summary>
     public static class GameScene
     {
-        /// <summary>The car waits here at the start; the road runs along +z from z 0, lanes are 0.5 apart in x.</summary>
+        /// <summary>The car waits here at the start; the road runs along +z, lanes are 0.5 apart in x.</summary>
         public static readonly Vector3 CarStart = new Vector3(7f, 0f, 5f);
         public const float BlockLength = 100f;
         public const float RoadWidth = 15f;
@@ -150,7 +150,9 @@ namespace Player
             var roadPools = new RandomPool[GameConstants.MaxLanes];
             for (int i = 0; i < roadPools.Length; i++)
                 roadPools[i] = Scenes.Obj("RoadPool" + (i + 1), roads).Add<RandomPool>("Prefabs", p.RoadsPerLane[i]);
-            var roadRepeater = roads.Add<RoadBlockRepeater>("StartPos", Vector3.zero, "BlockDistance", new Vector3(0f, 0f, BlockLength),
+            // Road pieces (and with them the obstacle rows) start one block behind the buildings: BlockConstructor
+            // leaves free the rows after a warehouse block's road piece, which then lie under its building and stop line.
+            var roadRepeater = roads.Add<RoadBlockRepeater>("StartPos", new Vector3(0f, 0f, -BlockLength), "BlockDistance", new Vector3(0f, 0f, BlockLength),
                 "RoadPoolPerLane", roadPools, "GarbageCollector", collector, "Lanes", 1);
 
             var buildings = Scenes.Obj("BuildingBlocks", world);
@@ -982,7 +984,7 @@ namespace Player
                 Prop("Crate", CollideableProp.CollisionTypeEnum.Obstacle, CollideableProp.CollisionEffectEnum.Move, 1, 1f, new Vector3(1f, 1f, 1f)),
                 Prop("WreckedCar", CollideableProp.CollisionTypeEnum.Obstacle, CollideableProp.CollisionEffectEnum.Crash, 2, 3f, new Vector3(2f, 1.4f, 4.2f)),
                 Prop("Roadblock", CollideableProp.CollisionTypeEnum.Wall, CollideableProp.CollisionEffectEnum.Crash, 3, 5f, new Vector3(5f, 1.2f, 0.6f), false),
-                Prop("OilSlick", CollideableProp.CollisionTypeEnum.Obstacle, CollideableProp.CollisionEffectEnum.Squish, 1, 0f, new Vector3(2f, 0.05f, 2f)),
+                Prop("OilSlick", CollideableProp.CollisionTypeEnum.Obstacle, CollideableProp.CollisionEffectEnum.Squish, 1, 0f, new Vector3(2f, 0.3f, 2f)),
                 Prop("Coin", CollideableProp.CollisionTypeEnum.Coin, CollideableProp.CollisionEffectEnum.Pickup, 1, 0f, new Vector3(0.8f, 0.8f, 0.2f)),
                 Prop("Sprungschanze1", CollideableProp.CollisionTypeEnum.Jump, CollideableProp.CollisionEffectEnum.None, 2, 0f, new Vector3(3f, 1f, 3f), false),
                 Prop("Invincible", CollideableProp.CollisionTypeEnum.Invincible, CollideableProp.CollisionEffectEnum.Pickup, 1, 0f, new Vector3(1f, 1f, 1f)),

@@ -37,10 +37,10 @@ namespace Game.Tests
         }
 
         /// <summary>A prop of the level's set, put on the road that far ahead of the car.</summary>
-        static void Place(string prop, float ahead)
+        static void Place(string prop, float ahead, float y = 0f)
         {
             var prefab = prop == "Zombie" ? PrefabList.Instance.CharSimple : Resources.LoadAll<GameObject>("Obstacles").First(o => o.name == prop);
-            Object.Instantiate(prefab, CarPos + new Vector3(0f, 0f, ahead), Quaternion.identity);
+            Object.Instantiate(prefab, CarPos + new Vector3(0f, y, ahead), Quaternion.identity);
         }
 
         [Fact]
@@ -119,6 +119,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OilSlickWhereObstaclePlacerPutsItSpinsTheCar()
+        {
+            Drive("wait 0.1");
+            var states = new System.Collections.Generic.List<CarState>();
+            Car.Fsm.Changed += states.Add;
+            Place("OilSlick", 8f, -0.2f);
+            Run("wait 2");
+            Assert.Equal(new[] { CarState.Rotating, CarState.Driving }, states);
+        }
+
+        [Fact]
         public void CrashEndsTheRunOnTheGameOverScreen()
         {
             Drive("wait 0.1");
@@ -177,6 +188,27 @@ namespace Game.Tests
             Assert.Equal(new[] { 6, 11 }, warehouseBlocks);
             Assert.Equal(3, blocks.RoadBlocks.Lanes);
             Assert.Equal(3, lanesChanged);
+        }
+
+        [Fact]
+        public void WarehouseStopAreaHoldsNothingButTheStopLine()
+        {
+            Start("game");
+            var blocks = Find<BlockConstructor>();
+            var warehouse = blocks.WarehouseContr;
+            var stopLines = new System.Collections.Generic.List<float>();
+            for (int i = 0; i < 12; i++)
+            {
+                var before = warehouse.CurrentBlock;
+                blocks.AddBlock();
+                if (warehouse.CurrentBlock != before) stopLines.Add(warehouse.StopLine.transform.position.z);
+            }
+            Assert.Equal(2, stopLines.Count);
+            // The car brakes at the line and stops 13 units past it: nothing else to meet there.
+            var props = Object.FindObjectsOfType<CollideableProp>().Where(p => p != warehouse.StopLine)
+                .Select(p => p.GetComponent<Collider>().bounds).ToList();
+            Assert.NotEmpty(props);
+            Assert.All(stopLines, z => Assert.DoesNotContain(props, b => b.min.z <= z + 13f && b.max.z >= z));
         }
 
         [Fact]

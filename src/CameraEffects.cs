@@ -27,7 +27,9 @@ public class CameraEffects : MonoBehaviour {
 		PreEffect();
 
 		_edge_Golden.enabled = true;
-		// This string must match the DisableEffects method name.
+		// This string must match the DisableEffects method name. A second pickup replaces the
+		// first one's end.
+		CancelInvoke( "DisableEffects" );
 		Invoke( "DisableEffects", 5.6f );
 	}
 

@@ -162,6 +162,7 @@ public class CarBasicDrivingBehavior : MonoBehaviour {
     public void StartDriving()
     {
         TopSpeed = _topSpeedOriginal;
+        _speedMultiplier = 0f;
         // The car starts at a 25th of top speed, e.g. 100 gives 4.
         Speed = TopSpeed / 25;
         // Resets the target lane so no earlier lane switch carries over.

@@ -16,7 +16,7 @@ public class CarCollisionBehavior : MonoBehaviour {
     public float Health = 10f;
     public float CollisionForce = 10000f;
     public ParticleSystem EngineSmoke;
-    public float MaxEngineSmokeAlpha = 100f;
+    public float MaxEngineSmokeAlpha = 1f;
 	private ParticleSystem.VelocityOverLifetimeModule _engineSmokeVelocity;
     private float _maxHealth;
     private Rigidbody _rb;

@@ -174,7 +174,7 @@ public class CarWheelSteering : MonoBehaviour
         else if (rotY > 180)
         {
             // too much to the left
-            float p = Mathf.InverseLerp(180 + maxSteeringAngle, 360, rotY);
+            float p = Mathf.InverseLerp(360, 360 - maxSteeringAngle, rotY);
             float refAngle = maxSteeringAngle * (p);
             return refAngle;
         }

@@ -31,8 +31,8 @@ public class MusicController : MonoBehaviour, IGameStateDependent
     void ChangeDrivingMusicPitch(object obj)
     {
         Driving.pitch = 1.2f;
-        // Pitch returns to normal after 7 seconds; a second pickup within that time schedules
-        // another reset, so the first reset can end it early.
+        // Pitch returns to normal 7 seconds after the last pickup.
+        CancelInvoke("ChangeDrivingMusicBack");
         Invoke("ChangeDrivingMusicBack", 7 );
         
     }

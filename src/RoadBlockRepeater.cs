@@ -45,7 +45,7 @@ public class RoadBlockRepeater : MonoBehaviour
 
     internal void ChangeLaneAmountRandom()
     {
-        int diff = Random.Range(0, 1);
+        int diff = Random.Range(0, 2);
         if (diff == 0)
         {
             diff = -1;
@@ -53,7 +53,7 @@ public class RoadBlockRepeater : MonoBehaviour
 
         int oldAmount = Lanes;
         
-        Lanes += diff;
+        Lanes = Mathf.Clamp(Lanes + diff, 1, RoadPoolPerLane.Length);
     }
 
     private void AddPropsToLane(GameObject[] props, int placementAmount)

@@ -36,6 +36,7 @@ public class RoadSection: System.IDisposable
             }
             var rot = randomProp.transform.rotation;
             var prop = LeanPool.Spawn(randomProp, pos, rot);
+            _objects.Add(prop);
         }
     }
     public void CreateLane(int lane, GameObject[] buildings, bool mirror = false)
@@ -70,7 +71,6 @@ public class RoadSection: System.IDisposable
     public void Dispose()
     {
         var length = _objects.Count;
-        // Only lane objects are tracked; props from AddPropsToLane are not despawned here.
         foreach (var o in _objects)
         {
             LeanPool.Despawn(o, 0);

@@ -113,8 +113,9 @@ public class UiElementVisibility : MonoBehaviour, IGameStateDependent
     private void ChangeVisibility(bool newValue)
     {
 
-        // activeSelf stands for the current visibility, so with no change no fade is restarted.
-        if (newValue == gameObject.activeSelf)
+        // activeSelf stands for the current visibility, so with no change no fade is restarted;
+        // a fade out still running is turned back.
+        if (newValue == gameObject.activeSelf && !(_fading && _fadeTarget == 0))
         {
             return;
         }

@@ -79,11 +79,14 @@ public class WheelCarController : MonoBehaviour, ICarController {
 
     void SetToDriving()
     {
+        // A crash in the meantime keeps its status.
+        if (_status != CarState.Accelerating) return;
         SetCarStatus(CarState.Driving);
     }
 
     public void StopDriving()
     {
+        CancelInvoke("SetToDriving");
         _carWheelSteering.StopDriving();
         _input.enabled = false;
     }

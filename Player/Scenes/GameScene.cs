@@ -907,7 +907,7 @@ namespace Player
 
             car.Add<CarBasicDrivingBehavior>("TopSpeed", s.TopSpeed, "Accelleration", s.Accelleration);
             car.Add<CarInputBehavior>("OneInputPer", s.OneInputPer);
-            car.Add<CarCollisionBehavior>("Health", s.Health, "CollisionForce", 10000f, "EngineSmoke", smoke, "MaxEngineSmokeAlpha", 100f);
+            car.Add<CarCollisionBehavior>("Health", s.Health, "CollisionForce", 10000f, "EngineSmoke", smoke, "MaxEngineSmokeAlpha", 1f);
             car.Add<CarDriverzBehavior>("SpawnPointsRoot", spawnRoot);
             var engine = car.Add<AudioSource>();
             engine.loop = true;

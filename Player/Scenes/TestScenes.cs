@@ -182,7 +182,7 @@ namespace Player
             var smokeEngine = Obj("EngineSmoke", car).Add<ParticleSystem>();
             smokeEngine.playOnAwake = false;
             car.Add<CarInputBehavior>("OneInputPer", 0.25f);
-            car.Add<CarCollisionBehavior>("Health", 3f, "CollisionForce", 10000f, "EngineSmoke", smokeEngine, "MaxEngineSmokeAlpha", 100f);
+            car.Add<CarCollisionBehavior>("Health", 3f, "CollisionForce", 10000f, "EngineSmoke", smokeEngine, "MaxEngineSmokeAlpha", 1f);
             car.Add<CarWheelSteering>("NavForce", 2f, "SteerImpulseTime", 0.5f, "drivingMotorTorque", 500f, "FullSpeedDuration", 2f,
                 "axleInfos", axles, "maxMotorTorque", 1500f, "maxSteeringAngle", 30f, "MinRotationForReset", 0.1f, "WheelVisualMovementSpeed", 3f);
             var controller = car.Add<WheelCarController>("TireSmokes", smokes, "SkidMarks", skids);

@@ -246,6 +246,25 @@ namespace Game.Tests
             Place("Crate", 30f);
             Run("wait 2");
             Assert.Equal(9f, Car.Damage);
+
+            // A second shield within the first one's 7 s lasts its own 7 s.
+            Place("Invincible", 5f);
+            Run("wait 5");
+            Place("Invincible", 5f);
+            Run("wait 3");
+            Place("Crate", 10f);
+            Run("wait 1.5");
+            Assert.Equal(9f, Car.Damage);
+
+            // A crash in the air: the jump's end does not drive the wreck on.
+            Run("wait 6");
+            Place("Sprungschanze1", 5f);
+            Run("wait 0.5");
+            Car.GameObject.GetComponent<CarCollisionBehavior>().Health = 1f;
+            Place("Crate", 0f);
+            Run("wait 2");
+            Assert.Equal(CarState.Crash, Car.Fsm.State);
+            Assert.False(Car.GameObject.GetComponent<CarInputBehavior>().enabled);
         }
     }
 }

@@ -56,7 +56,12 @@ namespace Game.Tests
 
             Run("key LeftArrow", "wait 0.3");
             Assert.Equal(-30f, axles[0].leftWheel.steerAngle);
-            Run("wait 0.6");
+            // Left of straight by 5 degrees when the impulse ends: it steers back by 5.
+            car.transform.rotation = Quaternion.Euler(0f, 355f, 0f);
+            Run("wait 0.3");
+            Assert.Equal(5f, axles[0].leftWheel.steerAngle, 3);
+            car.transform.rotation = Quaternion.identity;
+            Run("wait 0.3");
             Assert.Equal(0f, axles[0].rightWheel.steerAngle);
             Run("key RightArrow", "wait 0.3");
             Assert.Equal(30f, axles[0].rightWheel.steerAngle);
@@ -68,6 +73,17 @@ namespace Game.Tests
             Assert.True(rb.isKinematic);
             Assert.Equal(0f, axles[1].leftWheel.motorTorque);
             Assert.Equal(0f, car.Damage);
+        }
+
+        [Fact]
+        public void WheelCar_CrashWhileAcceleratingStaysStopped()
+        {
+            Start("wheelcar");
+            Host.Find("OncomingCar")[0].transform.position = new Vector3(0f, 0.9f, 20f);
+            Run("click Start", "wait 3");
+            var car = Find<WheelCarController>();
+            Assert.Equal(CarState.Stopped, car.Get("_status"));
+            Assert.True(car.GetComponent<Rigidbody>().isKinematic);
         }
 
         [Fact]
@@ -110,6 +126,9 @@ namespace Game.Tests
             Assert.Contains("disposing section", output);
             Assert.Equal(3, ((IList)Find<RoadSectionGenerator>().Get("_sections")).Count);
             Assert.Equal(60, Count("SectionRoad(Clone)"));
+            // The fifth section disposes the second, the first with props: they go with it.
+            Run("click CreateTestSection");
+            Assert.All(Host.Find("Zombie(Clone)").Concat(props.SelectMany(Host.Find)), o => Assert.True(o.transform.position.z >= 200f));
 
             var sections = Host.Find("RoadSection(Clone)");
             Assert.Equal(new[] { 0f, 100f, 200f, 300f }, sections.Select(s => s.transform.position.z).OrderBy(z => z));

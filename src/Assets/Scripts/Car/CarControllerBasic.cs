@@ -178,6 +178,11 @@ namespace Assets.Scripts.Car
 
         void EndJump()
         {
+            // A crash or a stop line during the jump has ended driving for good.
+            if (Fsm.State == CarState.Crash || Fsm.State == CarState.Braking || Fsm.State == CarState.Stopped)
+            {
+                return;
+            }
             // StartDriving resets TopSpeed to its original value and Speed to a 25th of it, so
             // speed gained before the jump is lost.
             _drivingBehavior.StartDriving();
@@ -192,8 +197,8 @@ namespace Assets.Scripts.Car
         void Invincible()
         {
             _collisionBehaviour.Invincible = true;
-            // Each pickup schedules its own end. A second pickup at 5 s still ends at the first
-            // pickup's 7 s mark.
+            // A second pickup replaces the first one's end, so it lasts its own 7 s.
+            CancelInvoke("InvincibleEnd");
             Invoke("InvincibleEnd", 7f);
         }
 

@@ -36,7 +36,8 @@ public class UpgradeButtonsBehaviour : MonoBehaviour
             AnimateButtonComponents[i].transform.Translate(AnimateButtonMoveOutOfSight);
         }
 
-        _showSequence = DOTween.Sequence();
+        // Kept after it completes, so that the next Show can restart it.
+        _showSequence = DOTween.Sequence().SetAutoKill(false);
         _hideSequence= DOTween.Sequence();
         // Buttons start in turn, e.g. with delay 3 and gap 0.1 they move at 3.0, 3.1 and 3.2 s.
         var p=DelayBeforeShowingButtons;

@@ -19,6 +19,8 @@ namespace DG.Tweening
         internal bool isPlaying = true;
         internal bool isComplete;
         internal bool started;
+        internal bool autoKill = true;
+        internal bool killed;
         internal Sequence parent;
 
         internal Ease ease = Ease.OutQuad;
@@ -61,6 +63,7 @@ namespace DG.Tweening
                 ApplyAt(position);
                 isPlaying = false;
                 isComplete = true;
+                killed = autoKill;
                 return false;
             }
             ApplyAt(position);
@@ -214,10 +217,10 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Goes back to the start (rewinding the values) and plays again.</summary>
+        /// <summary>Goes back to the start (rewinding the values) and plays again; a killed tween does nothing.</summary>
         public static void Restart(this Tween t, bool includeDelay = true)
         {
-            if (t == null) return;
+            if (t == null || t.killed) return;
             var seq = t as Sequence;
             if (seq != null) seq.RewindChildren();
             t.Rewind();
@@ -231,9 +234,16 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Ease settings.</summary>
+    /// <summary>Ease and kill settings.</summary>
     public static class TweenSettingsExtensions
     {
+        /// <summary>A tween is killed when it completes, unless this is set false.</summary>
+        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
+        {
+            if (t != null) t.autoKill = autoKillOnCompletion;
+            return t;
+        }
+
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             if (t != null) t.ease = ease;

@@ -41,7 +41,8 @@ namespace Game.Tests
             Assert.Equal(place, button.position);
             Assert.NotNull(Host.Text("SwipeRightText"));
 
-            Run("swipe left");
+            Run("swipe left", "wait 2");
+            Assert.Equal(place, button.position);
             Assert.Equal("Classic Car Deluxe", Host.Text("Title"));
             Assert.Contains("2/8", Host.Text("Category"));
             Assert.Null(Host.Text("SwipeRightText"));
@@ -65,17 +66,18 @@ namespace Game.Tests
         [Fact]
         public void UpgradeWithEnoughCreditsUpToALevelThenTooFew()
         {
-            Prepare(s => s.Statistics.CurrentCredits = 210);
+            Prepare(s => s.Statistics.CurrentCredits = 29);
             Start("upgrades");
             Assert.Equal("50", Host.Text("UpgradeCost"));
             Run("click Upgrade");
-            Assert.Equal("160", Host.Text("Credits"));
+            // One part, one part's price
+            Assert.Equal("24", Host.Text("Credits"));
             Assert.Equal("45", Host.Text("UpgradeCost"));
             Assert.Equal(1, Item(UpgradeItemType.Car, Classic).Parts);
             Assert.True(Find<UpgradeEffectsBehaviour>().AddedPartEffect.isPlaying);
 
             Run("click Upgrade", "click Upgrade", "click Upgrade", "click Upgrade");
-            Assert.Equal("10", Host.Text("Credits"));
+            Assert.Equal("4", Host.Text("Credits"));
             Assert.Equal("Level 2/4", Host.Text("Level"));
             Assert.True(Find<UpgradeEffectsBehaviour>().UnlockEffect.isPlaying);
             Assert.Single(Host.Find("Armor"));
@@ -83,7 +85,7 @@ namespace Game.Tests
 
             Run("wait 4", "click Upgrade", "wait 0.5");
             Assert.True(Shows("not enough"));
-            Assert.Equal("10", Host.Text("Credits"));
+            Assert.Equal("4", Host.Text("Credits"));
             Assert.Equal(0, Item(UpgradeItemType.Car, Classic).Parts);
             Assert.Equal(2, Item(UpgradeItemType.Car, Classic).Level);
         }
@@ -210,6 +212,8 @@ namespace Game.Tests
             Assert.Same(Find<DriverUpgradeCategory>(), controller.Category);
             controller.SetActiveItem("SA_Veh_MuscleCar");
             Assert.Equal("Muscle Car", controller.Category.CurrentItem.Title);
+            controller.Category.SetCurrentItemActive();
+            Assert.Equal("SA_Veh_MuscleCar", Save.GetActiveItems(UpgradeItemType.Car).Single().Id);
         }
     }
 }

@@ -52,8 +52,7 @@ namespace Assets.Upgrades
         }
 
         /// <summary>
-        /// Deactivates every saved car, including the current one, so after this call no car is
-        /// active.
+        /// Deactivates every saved car, then activates the current one.
         /// </summary>
         public void SetCurrentItemActive()
         {
@@ -63,6 +62,7 @@ namespace Assets.Upgrades
             {
                 item.IsActive = false;
             }
+            _items[_itemIndex].UpgradeItem.IsActive = true;
         }
 
         public IUpgradeItem CurrentItem

@@ -36,7 +36,7 @@ namespace Assets.Upgrades
             get
             {
                 // Each remaining part costs 5 credits. For example, 3 parts left gives 15 credits.
-                // This full amount is charged whether one part or all remaining parts are added.
+                // This full amount is charged when all remaining parts are added at once.
                 return PartsTillNextLevel * 5;
             }
         }
@@ -74,17 +74,18 @@ namespace Assets.Upgrades
         public virtual ActionResult Upgrade(bool forFree, bool addAllRequiredParts)
         {
             // Paying is checked and deducted before any part is added, so a failed payment leaves
-            // the parts and level unchanged.
+            // the parts and level unchanged. A single part costs 5 credits.
             if (!forFree)
             {
                 var stats = GameManager.Instance.SaveGame.Statistics;
-                if (stats.CurrentCredits < TotalPartCostTillNextLevel)
+                var cost = addAllRequiredParts ? TotalPartCostTillNextLevel : 5;
+                if (stats.CurrentCredits < cost)
                 {
                     MessageController.Instance.Add("not enough<sprite=\"iconlist\" name=\"Credit\">");
                     return ActionResult.NotEnoughCredits;
                 }
-                MessageController.Instance.Add("-" + TotalPartCostTillNextLevel + "<sprite=\"iconlist\" name=\"Credit\">");
-                stats.CurrentCredits -= TotalPartCostTillNextLevel;
+                MessageController.Instance.Add("-" + cost + "<sprite=\"iconlist\" name=\"Credit\">");
+                stats.CurrentCredits -= cost;
             }
 
             // With addAllRequiredParts the count jumps by exactly what is missing, so the level-up

@@ -23,12 +23,12 @@ namespace Assets.Scripts.Upgrades
             bool usedTransparent = false;
             for (int i = 1; i <= 10; i++)
             {
-                sb.Append("I");
-                if (i == filledCount)
+                if (i == filledCount + 1)
                 {
                     sb.Append("<alpha=#33>");
                     usedTransparent = true;
                 }
+                sb.Append("I");
             }
             // The closing tag is appended only when the alpha tag was opened.
             if (usedTransparent)

@@ -62,8 +62,7 @@ public class AttackDriverController : MonoBehaviour, IInfoText {
         _damageBehaviour = GetComponent<DamageBehavior>();
         _damageBehaviour.OnDeath += _damageBehaviour_OnDeath;
         _targetSelectBehavior = GetComponent<TargetSelectBehavior>();
-        // Only copied once here, before Start sets the weapon; with no weapon yet AttackRange is
-        // 0, so TargetsInReach counts nothing until this is set again.
+        // Copied here and again by SetWeapon; with no weapon yet AttackRange is 0.
         _targetSelectBehavior.TargetMinDistance = _attackBehavior.AttackRange;
         _targetSelectBehavior.OnNewTargetSelected.AddListener(OnNewTargetSelected);
         _showTargetLine = true;
@@ -148,6 +147,7 @@ public class AttackDriverController : MonoBehaviour, IInfoText {
 
     public void SetWeapon(string id) {
         _attackBehavior.SetWeapon(id);
+        _targetSelectBehavior.TargetMinDistance = _attackBehavior.AttackRange;
         // Falls back to the id without its prefix when no config entry matches; a matching entry's
         // Title replaces it.
         WeaponName = id.Replace("SA_Wep_", string.Empty);

@@ -30,13 +30,13 @@ public class CarDriverzBehavior : MonoBehaviour
     }
     private void SpawnPointsInit()
     {
-        // Only the positions are kept. The marker root is destroyed right after, so this can only
-        // run once, from Awake.
+        // Only the positions are kept, relative to the car, as SpawnDriver adds the car position.
+        // The marker root is destroyed right after, so this can only run once, from Awake.
         var positions = SpawnPointsRoot.GetComponentsInChildren<SpawnPointBehaviour>();
         _spawnPoints = new Vector3 [positions.Length];
 
         for (int i = 0; i < positions.Length; i++)
-            _spawnPoints[i] = positions[i].transform.position;
+            _spawnPoints[i] = positions[i].transform.position - _carCenter;
 
         Destroy(SpawnPointsRoot.gameObject);
 
@@ -50,6 +50,14 @@ public class CarDriverzBehavior : MonoBehaviour
         // Stops a second call from spawning another set while the first set is still shown.
         if (_driverzVisible)
             return;
+
+        // Drivers still jumping back from HideDriverz go now, so the delayed removal does not take
+        // the new set.
+        if (IsInvoking("RemoveDriverz"))
+        {
+            CancelInvoke("RemoveDriverz");
+            RemoveDriverz();
+        }
 
         PrefabList prefabList = ServiceLocator.GetPrefabList();
 
@@ -116,6 +124,9 @@ public class CarDriverzBehavior : MonoBehaviour
         var i = 0;
         foreach (var driver in _driverz)
         {
+            // Slots past the last spawn point stay empty.
+            if (driver == null)
+                break;
             driver.GetComponent<JumpBehaviour>().Jump(_carCenter);
             i++;
             if (i >= _driverCount)

@@ -443,6 +443,8 @@ public class FightSceneController
         if (_fighting) 
         {
             RemoveTapCirclesAndStopZombieSpawning();
+            // The searcher is not called back to count a win.
+            CancelInvoke("RunBack");
             _fighting = false;
             yield return new WaitForSeconds(1);
             PlaySceneController.Instance.AddScreenshot(0, 2);

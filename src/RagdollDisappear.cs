@@ -1,3 +1,4 @@
+using Assets._syriLor.Pool;
 using Lean;
 using UnityEngine;
 
@@ -14,13 +15,14 @@ public class RagdollDisappear : MonoBehaviour
     
     void OnEnable()
     {
+        _disappearing = false;
         Invoke("Disappear", Delay);
     }
 
     private void OnDisable()
     {
-        // Cancelled so a despawned ragdoll does not freeze after being reused.
-        CancelInvoke("Disappear");
+        // Cancelled so a despawned ragdoll does not freeze or go again after being reused.
+        CancelInvoke();
     }
 
 
@@ -46,6 +48,9 @@ public class RagdollDisappear : MonoBehaviour
 
     private void Disappear()
     {
+        // It sinks for as long as it lay, then goes back to its pool.
+        _disappearing = true;
+        Invoke("Remove", Delay);
         var rig = GetComponentsInChildren<Rigidbody>();
         foreach (var r in rig)
         {
@@ -62,6 +67,11 @@ public class RagdollDisappear : MonoBehaviour
 
     private void Remove()
     {
-        LeanPool.Despawn(gameObject);
+        // A ragdoll of the main object pool goes back there; a thrown driver goes back to LeanPool.
+        var po = GetComponent<PoolObject>();
+        if (po != null)
+            po.Despawn();
+        else
+            LeanPool.Despawn(gameObject);
     }
 }

@@ -53,10 +53,11 @@ public class TargetSelectBehavior : MonoBehaviour {
 
     /// <summary>
     /// Strictly closer wins, so on equal distances the first found stays. On no matches it returns
-    /// null without updating TargetsInReach, which keeps its old count.
+    /// null and TargetsInReach is 0.
     /// </summary>
     GameObject GetClosestTarget() {
         GameObject[] gos = GameObject.FindGameObjectsWithTag(SelectTargetByTag);
+        TargetsInReach = 0;
         if (gos.Length == 0)
             return null;
         int inReachCount = 0;

@@ -64,6 +64,7 @@ namespace Game.Tests
             var drivers = Car.GetDriverz();
             Assert.NotNull(drivers[0].GetComponent<MoveToTarget>().Target);
             Assert.All(Fighters, f => Assert.Equal("Pistol", f.WeaponName));
+            Assert.All(Fighters, f => Assert.Equal(f.AttackRange, f.TargetSelector.TargetMinDistance));
             // Pistol (6 bullets, 1 damage, range 12, speed 1) at difficulty 1.
             Assert.Equal((new Vector2(10f, 14f), new Vector2(2f, 1.5f)), (Fight.ZombieSpeedMinMax, Fight.ZombieHealthMinMax));
             Assert.NotEmpty(Host.Find("TapCircleZombie(Clone)"));
@@ -103,6 +104,10 @@ namespace Game.Tests
             Assert.Equal(new string('I', Fighters[1].Bullets), Host.Text("Bullets"));
             Run("click Swap");
             Assert.Equal(0, Fight.Get("_attackDriverIndex"));
+            // The ragdoll sinks and goes back to its pool.
+            var ragdoll = Host.Find("Ragdoll(Clone)").Single();
+            Run("wait 4");
+            Assert.False(ragdoll.activeInHierarchy);
         }
 
         [Fact]

@@ -62,6 +62,11 @@ namespace UnityEngine
             foreach (var i in EngineHost.s_invokes) if (i.Target == this && i.Name == methodName) i.Cancelled = true;
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return EngineHost.s_invokes.Exists(i => i.Target == this && i.Name == methodName && !i.Cancelled);
+        }
+
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 

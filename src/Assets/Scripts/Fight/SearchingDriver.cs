@@ -66,6 +66,7 @@ namespace Assets.Scripts.Fight {
             }
             if (_runningToCar) {
                 //reached my startpos -> no more running 
+                Object.Destroy(_startPos.gameObject);
                 OnBackAtCar.Invoke();
             }
 

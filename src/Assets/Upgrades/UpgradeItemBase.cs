@@ -6,6 +6,7 @@ namespace Assets.Upgrades
     {
         private const string _buyTextTemplate =
             "<sprite=\"iconlist\" name=\"Credit\"> {0}";
+        private const int _partCost = 5;
 
         public abstract int PartsRequired { get; }
 
@@ -37,7 +38,7 @@ namespace Assets.Upgrades
             {
                 // Each remaining part costs 5 credits. For example, 3 parts left gives 15 credits.
                 // This full amount is charged when all remaining parts are added at once.
-                return PartsTillNextLevel * 5;
+                return PartsTillNextLevel * _partCost;
             }
         }
         public ProgressInfo Progress { get; protected set; }
@@ -74,11 +75,11 @@ namespace Assets.Upgrades
         public virtual ActionResult Upgrade(bool forFree, bool addAllRequiredParts)
         {
             // Paying is checked and deducted before any part is added, so a failed payment leaves
-            // the parts and level unchanged. A single part costs 5 credits.
+            // the parts and level unchanged. A single part costs _partCost.
             if (!forFree)
             {
                 var stats = GameManager.Instance.SaveGame.Statistics;
-                var cost = addAllRequiredParts ? TotalPartCostTillNextLevel : 5;
+                var cost = addAllRequiredParts ? TotalPartCostTillNextLevel : _partCost;
                 if (stats.CurrentCredits < cost)
                 {
                     MessageController.Instance.Add("not enough<sprite=\"iconlist\" name=\"Credit\">");

@@ -108,7 +108,7 @@ public class AttackDriverController : MonoBehaviour, IInfoText {
 
         if (_tapCircle == null) {
             PrefabList prefabs = ServiceLocator.GetPrefabList();
-            GameObject go = (GameObject)Instantiate(prefabs.TapCircleDriver, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(prefabs.TapCircleDriver, Vector3.zero, Quaternion.identity);
             _tapCircle = go.GetComponent<TapCircleBehaviour>();
             _tapCircle.Follow = gameObject;
             _tapCircle.SetText(InfoText);

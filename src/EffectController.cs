@@ -120,7 +120,7 @@ public class EffectController : MonoBehaviour
     public void ShotLine(Vector3 start, Vector3 end, float intensity) {
         // Instantiated instead of taken from the pool, so ShotLineBehaviour must remove the object
         // itself.
-        var go = (GameObject)GameObject.Instantiate(ShotLinePrefab, start, Quaternion.identity);
+        var go = GameObject.Instantiate(ShotLinePrefab, start, Quaternion.identity);
         ShotLineBehaviour behaviour = go.GetComponent<ShotLineBehaviour>();
         behaviour.Shoot(start, end, intensity);
     }

@@ -61,7 +61,7 @@ public class PrizeListGenerator : MonoBehaviour
 			// Numbers must hold the prefabs for digits 0 to 9, each at its own index.
 			var value = int.Parse (digit + "");
 			var prefab = Numbers [value];
-			var go = (GameObject)Instantiate (prefab, pos, Quaternion.Euler (NumberRotation));
+			var go = Instantiate (prefab, pos, Quaternion.Euler (NumberRotation));
 			generated.AddRenderer (go.GetComponent<MeshRenderer> ());
 			pos += DistanceBetweenNumbers;
 			// A 2 gets extra room, so the step becomes 1 + 1/1.5, about 1.67 times the digit

@@ -36,7 +36,7 @@ public class SectionRepeater : MonoBehaviour
 
     GameObject InstantiateSection(Vector3 pos)
     {
-        var road = (GameObject) GameObject.Instantiate(RoadSectionPrefab, pos, Quaternion.identity);
+        var road = GameObject.Instantiate(RoadSectionPrefab, pos, Quaternion.identity);
         road.GetComponent<RoadSectionBehavior>().OnCarEnteredSection += OnCarEnteredSection;
         _lastSectionPos = pos;
         return road;

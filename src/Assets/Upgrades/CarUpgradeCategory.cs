@@ -86,7 +86,7 @@ namespace Assets.Upgrades
 
             foreach (var carConfig in cars)
             {
-                GameObject carGo = (GameObject)Instantiate(carConfig.Prefab);
+                GameObject carGo = Instantiate(carConfig.Prefab);
                 carGo.transform.SetParent(transform);
                 carGo.transform.localPosition = spawningPosition;
                 carGo.transform.rotation = Quaternion.Euler(ItemRotation);

@@ -66,7 +66,7 @@ namespace Assets.Upgrades
                 // Crate size casts to the prefab index, so CratesBySize must have an entry for
                 // every size.
                 GameObject crateGO = PrefabList.Instance.CratesBySize[crateSize];
-                GameObject guiItem = (GameObject)Instantiate(crateGO);
+                GameObject guiItem = Instantiate(crateGO);
                 guiItem.transform.SetParent(transform);
                 guiItem.transform.position = spawningPosition;
                 guiItem.transform.rotation = Quaternion.Euler(CrateRotation);

@@ -77,7 +77,7 @@ namespace Assets.Upgrades
 
             foreach (var driverConfig in values)
             {
-                GameObject driver = (GameObject)Instantiate(prefab);
+                GameObject driver = Instantiate(prefab);
                 driver.transform.SetParent(transform);
                 driver.transform.localPosition = spawningPosition;
                 driver.transform.rotation = Quaternion.Euler(DriverRotation);

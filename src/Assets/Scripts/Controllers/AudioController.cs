@@ -50,7 +50,7 @@ namespace Assets.Scripts.Controllers
 
         void Play(AudioClip clip, Vector3 pos)
         {
-            var go = (GameObject)Instantiate(SoundEffectPrefab, pos, Quaternion.identity);
+            var go = Instantiate(SoundEffectPrefab, pos, Quaternion.identity);
             var source = go.GetComponent<AudioSource>();
             source.clip = clip;
             source.Play();

@@ -136,7 +136,7 @@ namespace Assets._SYRILOR.Pool
         {
             bool wasActive = prefab.activeSelf;
             prefab.SetActive(false);
-            GameObject go = (GameObject)Instantiate(prefab, position, rotation);
+            GameObject go = Instantiate(prefab, position, rotation);
             prefab.SetActive(wasActive);
             PoolObject po = go.GetComponent<PoolObject>();
             if (po == null)

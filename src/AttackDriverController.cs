@@ -168,8 +168,7 @@ public class AttackDriverController : MonoBehaviour, IInfoText {
     public AttackZombieController GetTarget() { return _attackTarget; }
 
     public AttackResult Attack() {
-        AttackResult result;
-        result = _attackBehavior.Attack();
+        AttackResult result = _attackBehavior.Attack();
         _tapCircle.SetText(InfoText);
         return result;
     }

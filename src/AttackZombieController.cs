@@ -45,8 +45,7 @@ public class AttackZombieController : MonoBehaviour
     {
         get
         {
-            var normal = Mathf.InverseLerp(0f, _carDistanceStart, CarDistance);
-            return normal;
+            return Mathf.InverseLerp(0f, _carDistanceStart, CarDistance);
         }
     }
 

@@ -48,7 +48,7 @@ public class BlockConstructor : MonoBehaviour
             _blocksTillNextLaneChange = LaneChangeEachBlock;
             GameController.Instance.LanesChanged.Invoke(RoadBlocks.Lanes);
         }
-        var roadBlockPoolObject = RoadBlocks.AddBlock();
+        RoadBlocks.AddBlock();
         var buildingAndGround = BuildingBlocks.AddBlock();
         if (activateShadows)
         {

@@ -165,18 +165,14 @@ public class CarWheelSteering : MonoBehaviour
         if (rotY > 0 && rotY <= 180)
         {
             //right
-            var velocity = _rigidbody.velocity.y;
-            float newRot = Mathf.SmoothDampAngle(rotY, 0, ref velocity, 0.3f);
             float p = Mathf.InverseLerp(0, maxSteeringAngle, rotY);
-            float positiveAngle = maxSteeringAngle * -1 * p;
-            return positiveAngle;
+            return maxSteeringAngle * -1 * p;
         }
         else if (rotY > 180)
         {
             // too much to the left
             float p = Mathf.InverseLerp(360, 360 - maxSteeringAngle, rotY);
-            float refAngle = maxSteeringAngle * (p);
-            return refAngle;
+            return maxSteeringAngle * p;
         }
         return 0;
     }

@@ -40,7 +40,6 @@ public class EffectController : MonoBehaviour
     /// toward the shot.
     /// </summary>
     public void GunHit(Vector3 position, Vector3 source) {
-	    var dir = position - source;
         position += Vector3.up;
         var go = LeanPool.Spawn(BloodSplatterPrefab, position, Quaternion.identity);
         go.transform.LookAt(source);
@@ -85,7 +84,7 @@ public class EffectController : MonoBehaviour
 
     public void DustTrail(Vector3 position)
     {
-        var go = LeanPool.Spawn(DustTrailPrefab, position, Quaternion.identity);
+        LeanPool.Spawn(DustTrailPrefab, position, Quaternion.identity);
     }
 
     public void Explosion(Vector3 position)

@@ -9,7 +9,6 @@ using Assets.Scripts.Car;
 using Assets.Scripts.Enum;
 using Assets.Scripts.EventClasses;
 using Assets.Scripts.Fight;
-using Assets.Scripts.Misc;
 using UnityEngine;
 using Assets.Enum;
 using UnityEngine.Events;
@@ -324,8 +323,6 @@ public class FightSceneController
             _carController.ShowDrivers(true, false);
             _allDriverz = _carController.GetDriverz();
 
-            var prefabs = ServiceLocator.GetPrefabList();
-
             //just wait a bit to make sure racedriver jump is over            
             yield return new WaitForSeconds(0.5f);
             // Driver 0 is the one driving the car; it becomes the searcher and is set running
@@ -402,10 +399,6 @@ public class FightSceneController
             }
         }
 
-        PrefabList prefabList = ServiceLocator.GetPrefabList();
-        
-        var target = prefabList.CharAttackZombie;
-        
         var p = MainObjectPool.Instance.GetPool(1);
         AttackZombieController controller = p.Spawn<AttackZombieController>(position);
         // Spawned zombies pick a target among the attack drivers and join _allZombies, which the

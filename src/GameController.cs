@@ -68,7 +68,7 @@ public class GameController : MonoBehaviour
         // accelerating.
         if (btn == Assets.Scripts.Enum.ButtonEnum.Start && _fsm.State==GameState.Start)
         {
-            DialogBehaviour menu = DialogController.Instance.Show(DialogEnum.FirstPlay, StartGame);
+            DialogController.Instance.Show(DialogEnum.FirstPlay, StartGame);
         }
     }
 

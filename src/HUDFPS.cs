@@ -32,7 +32,6 @@ public class HUDFPS : MonoBehaviour, IGameStateDependent
 
         // Moves 10% of the way toward the latest frame time; e.g. a steady 0.02 s reads 50.
         deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
-        float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
         string fpsTxt = string.Format("{0:0.0}", fps);
 

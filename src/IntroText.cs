@@ -1,6 +1,5 @@
 using Assets;
 using Assets._syriLor.Text;
-using SG;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -19,7 +18,6 @@ public class IntroText : MonoBehaviour
     private void Start()
     {
         var text = GetComponent<TMPro.TextMeshProUGUI>();
-        SaveGame saveGame = GameManager.Instance.SaveGame;
 
         // Adds the release text after a blank line. The typewriter is enabled afterwards, so it
         // types the combined text.

@@ -21,7 +21,6 @@ public class PrizeCamera : MonoBehaviour {
     /// </summary>
     public void PlayTo(int diceNumber){
         var target = diceNumber - 1;
-        var waitTime = (float)diceNumber / (float)Targets.Length;
         // x counts from 1 so it can be compared directly with the 1-based dice number.
         var x = 1;
 

@@ -51,8 +51,6 @@ public class RoadBlockRepeater : MonoBehaviour
             diff = -1;
         }
 
-        int oldAmount = Lanes;
-        
         Lanes = Mathf.Clamp(Lanes + diff, 1, RoadPoolPerLane.Length);
     }
 
@@ -78,7 +76,7 @@ public class RoadBlockRepeater : MonoBehaviour
             }
             
             var rot = randomProp.transform.rotation;
-            var prop = LeanPool.Spawn(randomProp, pos, rot);
+            LeanPool.Spawn(randomProp, pos, rot);
         }
     }
 

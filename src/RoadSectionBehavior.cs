@@ -32,7 +32,7 @@ public class RoadSectionBehavior : MonoBehaviour
             // Mesh bounds are local, so they are moved to the section's position and raised by one
             // unit.
             var pos = transform.position + randPos + Vector3.up;
-            var ragdoll = LeanPool.Spawn(ZombiePrefab, pos, Quaternion.identity);
+            LeanPool.Spawn(ZombiePrefab, pos, Quaternion.identity);
         }
     }
 

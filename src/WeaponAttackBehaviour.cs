@@ -121,8 +121,7 @@ public class WeaponAttackBehaviour : MonoBehaviour {
     /// called. Otherwise a target must be set. Damage is filled in only for non-lethal hits.
     /// </summary>
     public AttackResult Attack() {
-        AttackResult result;
-        result = new AttackResult();
+        AttackResult result = new AttackResult();
         if (Bullets <= 0) {
             result.Result = AttackResultEnum.Reloading;
             return result;

@@ -62,7 +62,7 @@ namespace Assets.Scripts.Rewards
 		public void ButtonClick()
 		{
 			// The game scene is unloaded before the upgrades scene loads.
-			var previousSceneUnloaded = SceneManager.UnloadScene("game");
+			SceneManager.UnloadScene("game");
 			LoadingController.Instance.Load("upgrades", true, false, true);
 		}
 	}

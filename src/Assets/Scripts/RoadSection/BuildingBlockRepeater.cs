@@ -61,8 +61,7 @@ namespace Assets.Scripts.RoadSection
             // All three pieces use SpawnPos before it moves on, so they belong to the same block.
             var building = theme.BuildingPool.Spawn<PoolObject>(SpawnPos + BuildingPos, Quaternion.Euler(BuildingRot));
             var ground = theme.GroundPool.Spawn<PoolObject>(SpawnPos + GroundPos);
-            var envPos = SpawnPos;
-            var enviroment = theme.EnvironmentPool.Spawn<PoolObject>(envPos, Quaternion.identity);
+            var enviroment = theme.EnvironmentPool.Spawn<PoolObject>(SpawnPos, Quaternion.identity);
             GarbageCollector.AddObject(building);
             GarbageCollector.AddObject(ground);
             GarbageCollector.AddObject(enviroment);

@@ -21,7 +21,6 @@ namespace Assets.Scripts.Test
         }
         
         public void RollDice() {
-            int sign = 1;
              
         }
 

@@ -132,7 +132,7 @@ public class CarBasicDrivingBehavior : MonoBehaviour {
             if(Speed == TopSpeed){
                 // Each fixed step spent at TopSpeed raises it by 0.018, so the car keeps creeping
                 // faster.
-                TopSpeed += 0.018f;
+                TopSpeed += GameConstants.Driving.TopSpeedIncrease;
             }
         }
 
@@ -193,7 +193,7 @@ public class CarBasicDrivingBehavior : MonoBehaviour {
     }
 
 	public Vector3 GetAdjacentLane(Direction direction){
-		var target = new Vector3 (0.5f, 0f);
+		var target = new Vector3 (GameConstants.LaneSize, 0f);
 		if (direction == Direction.Left) {
 			target *= -1f;
 		}
@@ -202,7 +202,7 @@ public class CarBasicDrivingBehavior : MonoBehaviour {
 	}
 
 	public void SwitchLane(Direction direction){
-        var target = new Vector3(0.5f, 0f);
+        var target = new Vector3(GameConstants.LaneSize, 0f);
         if (direction == Direction.Left)
         {
             target *= -1f;

@@ -399,7 +399,7 @@ public class FightSceneController
             }
         }
 
-        var p = MainObjectPool.Instance.GetPool(1);
+        var p = MainObjectPool.Instance.GetPool((int)CharType.AttackZombie);
         AttackZombieController controller = p.Spawn<AttackZombieController>(position);
         // Spawned zombies pick a target among the attack drivers and join _allZombies, which the
         // tap checks and removals use.
@@ -459,7 +459,7 @@ public class FightSceneController
         // Two runs per block, six seconds each: the progress gets 4 steps over 12 seconds, and the
         // searcher runs back after those 12 seconds.
         int runsPerBlock = 2;
-        int runsTotalTime = runsPerBlock * 6;
+        int runsTotalTime = runsPerBlock * GameConstants.SearchDurationMultiplier;
         SearchProgress.gameObject.SetActive(true);
         SearchProgress.StartProgress(WarehouseController.CurrentBlock.Building.transform, runsPerBlock * 2, runsTotalTime);
         Invoke("RunBack", runsTotalTime);  

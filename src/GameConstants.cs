@@ -13,8 +13,7 @@ public class GameConstants
     public const bool OrientationSwitchRequired = false;
 
     /// <summary>
-    /// One block is this many units long; RoadSection works with the literal 10 rather than this
-    /// constant.
+    /// One block is this many units long.
     /// </summary>
     public const int BlockSize = 10;
     public const int MaxDriverAmount = 10;

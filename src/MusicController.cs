@@ -33,7 +33,7 @@ public class MusicController : MonoBehaviour, IGameStateDependent
         Driving.pitch = 1.2f;
         // Pitch returns to normal 7 seconds after the last pickup.
         CancelInvoke("ChangeDrivingMusicBack");
-        Invoke("ChangeDrivingMusicBack", 7 );
+        Invoke("ChangeDrivingMusicBack", GameConstants.InvincibleDuration);
         
     }
 

@@ -52,8 +52,8 @@ public class RoadSection: System.IDisposable
                 continue;
             }
             
-            var posZ = z * 10;
-            var halfSize = 10 * bs.Z / 2f;
+            var posZ = z * GameConstants.BlockSize;
+            var halfSize = GameConstants.BlockSize * bs.Z / 2f;
             Vector3 pos = new Vector3(lane * 10, 0, posZ + halfSize);
             var rot = ran.transform.rotation;
             var go = LeanPool.Spawn(ran, pos + _position, rot);
@@ -84,7 +84,7 @@ public class RoadSection: System.IDisposable
     {
         Vector3 SPos = new Vector3(10*startLane, 0, 0);
         // The area spans the whole section length, _length*10 units.
-        Vector3 EPos = new Vector3(SPos.x + 10*laneAmount, 0, _length*10);
+        Vector3 EPos = new Vector3(SPos.x + 10*laneAmount, 0, _length*GameConstants.BlockSize);
         _propsArea.SetMinMax(_position + SPos, _position + EPos);
     }
 }

@@ -6,7 +6,6 @@ namespace Assets.Upgrades
     {
         private const string _buyTextTemplate =
             "<sprite=\"iconlist\" name=\"Credit\"> {0}";
-        private const int _partCost = 5;
 
         public abstract int PartsRequired { get; }
 
@@ -38,7 +37,7 @@ namespace Assets.Upgrades
             {
                 // Each remaining part costs 5 credits. For example, 3 parts left gives 15 credits.
                 // This full amount is charged when all remaining parts are added at once.
-                return PartsTillNextLevel * _partCost;
+                return PartsTillNextLevel * GameConstants.CreditsPerPart;
             }
         }
         public ProgressInfo Progress { get; protected set; }
@@ -75,11 +74,11 @@ namespace Assets.Upgrades
         public virtual ActionResult Upgrade(bool forFree, bool addAllRequiredParts)
         {
             // Paying is checked and deducted before any part is added, so a failed payment leaves
-            // the parts and level unchanged. A single part costs _partCost.
+            // the parts and level unchanged. A single part costs GameConstants.CreditsPerPart.
             if (!forFree)
             {
                 var stats = GameManager.Instance.SaveGame.Statistics;
-                var cost = addAllRequiredParts ? TotalPartCostTillNextLevel : _partCost;
+                var cost = addAllRequiredParts ? TotalPartCostTillNextLevel : GameConstants.CreditsPerPart;
                 if (stats.CurrentCredits < cost)
                 {
                     MessageController.Instance.Add("not enough<sprite=\"iconlist\" name=\"Credit\">");

@@ -199,7 +199,7 @@ namespace Assets.Scripts.Car
             _collisionBehaviour.Invincible = true;
             // A second pickup replaces the first one's end, so it lasts its own 7 s.
             CancelInvoke("InvincibleEnd");
-            Invoke("InvincibleEnd", 7f);
+            Invoke("InvincibleEnd", GameConstants.InvincibleDuration);
         }
 
         void InvincibleNearEnd()

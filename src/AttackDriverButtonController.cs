@@ -47,15 +47,15 @@ public class AttackDriverButtonController : MonoBehaviour {
     /// hasn't changed, so TextMesh Pro doesn't rebuild the same string.
     /// </summary>
     void UpdateIcon() {
-        string starIcons = string.Empty;
+        string bulletIcons = string.Empty;
         // One sprite tag per bullet, so 6 bullets give six Bullet icons and 0 bullets give an
         // empty string.
         for (int i = 0; i < AttackDriver.Bullets; i++) {
-            starIcons += BulletTag;
+            bulletIcons += BulletTag;
         }
-        if (starIcons == _stringCache)
+        if (bulletIcons == _stringCache)
             return;
-        _stringCache = starIcons;
-        _textMesh.text = starIcons;
+        _stringCache = bulletIcons;
+        _textMesh.text = bulletIcons;
     }
 }

@@ -27,13 +27,13 @@ public class BuildingBlockGenerator : MonoBehaviour
 
     void FillObjects(int no)
     {
-        string no2 = no.ToString();
+        string noText = no.ToString();
         // Pads to two digits: 7 gives "07", 12 stays "12"; 100 and up are not padded.
         if (no < 10)
         {
-            no2 = "0" + no2;
+            noText = "0" + noText;
         }
-        GameObject goEmpty = new GameObject(TitleStart + no2 + TitleEnd);
+        GameObject goEmpty = new GameObject(TitleStart + noText + TitleEnd);
         // Pools, SpawnAreas and Amounts are matched by index and need at least Pools.Length
         // entries each.
         for (int i = 0; i < (Pools.Length); i++)

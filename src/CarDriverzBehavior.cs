@@ -211,10 +211,10 @@ public class CarDriverzBehavior : MonoBehaviour
         return driverObj;
     }
 
-    internal void SetDriverz(string[] id, string[] weaponIds)
+    internal void SetDriverz(string[] ids, string[] weaponIds)
     {
-        _driverIds = id;
-        _driverCount = id.Length;
+        _driverIds = ids;
+        _driverCount = ids.Length;
         _driverz = new GameObject [_driverCount];
         _weaponsIds = weaponIds;
     }

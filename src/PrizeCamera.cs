@@ -25,9 +25,9 @@ public class PrizeCamera : MonoBehaviour {
         var x = 1;
 
         foreach (var t in Targets) {
-            var materialBoxes = t.GetComponentsInChildren<MeshRenderer>();
-            foreach(var mat in materialBoxes){
-                mat.material = x == diceNumber ? ActiveMaterial : FadeMaterial;
+            var renderers = t.GetComponentsInChildren<MeshRenderer>();
+            foreach(var renderer in renderers){
+                renderer.material = x == diceNumber ? ActiveMaterial : FadeMaterial;
             }
 
             x++;

@@ -12,10 +12,10 @@ public class TestAnimSet : MonoBehaviour
     {
         // Parameter names must match the Animator controller's exactly, or the values are not
         // applied.
-        Animator a = GetComponent<Animator>();
-        a.SetInteger("WeaponType_int", (int)WeaponType);
-        a.SetBool("Crouch_b", Chrouch);
-        a.SetFloat("Head_Horizontal_f", HeadHorizontal);
+        Animator animator = GetComponent<Animator>();
+        animator.SetInteger("WeaponType_int", (int)WeaponType);
+        animator.SetBool("Crouch_b", Chrouch);
+        animator.SetFloat("Head_Horizontal_f", HeadHorizontal);
     }
 
     void Update()

@@ -27,7 +27,7 @@ public class UiElementVisibility : MonoBehaviour, IGameStateDependent
     private bool _fading;
     private float _fadeSpeed = 1;
     private float _fadeTarget;
-    private CanvasRenderer[] _renderer;
+    private CanvasRenderer[] _renderers;
     
     void Start() {
     }
@@ -89,7 +89,7 @@ public class UiElementVisibility : MonoBehaviour, IGameStateDependent
 
     void Update() {
         if (_fading) {
-            foreach (var r in _renderer)
+            foreach (var r in _renderers)
             {
                 var start = r.GetAlpha();
                 // Alpha changes by up to _fadeSpeed per second, so with 1 a full fade takes one
@@ -131,10 +131,10 @@ public class UiElementVisibility : MonoBehaviour, IGameStateDependent
 
             // Switched off while hidden so the fading element takes no clicks and does not
             // animate.
-            Button b = gameObject.GetComponent<Button>();
-            if (b != null)
+            Button button = gameObject.GetComponent<Button>();
+            if (button != null)
             {
-                b.enabled = newValue;
+                button.enabled = newValue;
             }
 
             Animator anim = gameObject.GetComponent<Animator>();
@@ -144,9 +144,9 @@ public class UiElementVisibility : MonoBehaviour, IGameStateDependent
             }
 
             // Includes inactive children so their alpha is set too.
-            _renderer = gameObject.GetComponentsInChildren<CanvasRenderer>(true);
+            _renderers = gameObject.GetComponentsInChildren<CanvasRenderer>(true);
             _fadeTarget = newValue ? 1 : 0;
-            foreach (var r in _renderer)
+            foreach (var r in _renderers)
             {
                 // Starts from fully hidden or fully shown so each fade runs the whole range.
                 r.SetAlpha(newValue ? 0 : 1);

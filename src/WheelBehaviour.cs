@@ -120,9 +120,9 @@ public class WheelBehaviour : MonoBehaviour
         DOTween.To(() => RotationSpeed, x => RotationSpeed = x, 0, 2);
         // The collider and rigidbody hand the wheel to physics once it is unparented.
         gameObject.AddComponent<BoxCollider>();
-        var rgbPf = gameObject.AddComponent<Rigidbody>();
+        var rigidbody = gameObject.AddComponent<Rigidbody>();
         transform.SetParent(null);
         transform.Rotate(Vector3.up, rot);
-        rgbPf.AddForce(breakForce);
+        rigidbody.AddForce(breakForce);
     }
 }

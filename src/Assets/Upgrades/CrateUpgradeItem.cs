@@ -182,14 +182,13 @@ namespace Assets.Upgrades
         }
 
         /// <summary>
-        /// Despite the name, sinceUnlock is the time left until unlock; once it reaches zero the
-        /// crate switches to its unlocked state.
+        /// Once the time left until unlock reaches zero, the crate switches to its unlocked state.
         /// </summary>
         public void UpdateData()
         {
-            TimeSpan sinceUnlock = _crate.UnlockTime - DateTime.Now;
+            TimeSpan timeLeft = _crate.UnlockTime - DateTime.Now;
 
-            if (sinceUnlock.TotalSeconds <= 0)
+            if (timeLeft.TotalSeconds <= 0)
             {
                 CancelInvoke("UpdateTime");
                 SetUnlocked();
@@ -197,12 +196,12 @@ namespace Assets.Upgrades
             }
 
             // Components are absolute, and days are not shown, so a wait of 25h shows as 01h.
-            Progress.Title = string.Format(_timeTemplate, Mathf.Abs(sinceUnlock.Hours), Mathf.Abs(sinceUnlock.Minutes), Mathf.Abs(sinceUnlock.Seconds));
+            Progress.Title = string.Format(_timeTemplate, Mathf.Abs(timeLeft.Hours), Mathf.Abs(timeLeft.Minutes), Mathf.Abs(timeLeft.Seconds));
             
-            // Both spans are negative or positive together, so the ratio is the fraction still
-            // waiting: 30 of 60 minutes left gives 0.5, shown as Status 0.5.
-            TimeSpan tillUnlock = _crate.StartTime - _crate.UnlockTime;
-            float ratio = Mathf.Abs((float)sinceUnlock.Ticks / (float)tillUnlock.Ticks);
+            // The whole wait is negative, so Abs makes the ratio the fraction still waiting: 30 of
+            // 60 minutes left gives 0.5, shown as Status 0.5.
+            TimeSpan totalWait = _crate.StartTime - _crate.UnlockTime;
+            float ratio = Mathf.Abs((float)timeLeft.Ticks / (float)totalWait.Ticks);
 
             Progress.Status = 1 - ratio;
         }

@@ -81,10 +81,10 @@ namespace Assets.Upgrades
                 driver.transform.SetParent(transform);
                 driver.transform.localPosition = spawningPosition;
                 driver.transform.rotation = Quaternion.Euler(DriverRotation);
-                DriverUpgradeItem weaponItem = driver.AddComponent<DriverUpgradeItem>();
-                _items[index++] = weaponItem;
+                DriverUpgradeItem driverItem = driver.AddComponent<DriverUpgradeItem>();
+                _items[index++] = driverItem;
 
-                weaponItem.Init(driverConfig, LockedMaterial);
+                driverItem.Init(driverConfig, LockedMaterial);
 
                 spawningPosition += DriverSpacer;
             }                               

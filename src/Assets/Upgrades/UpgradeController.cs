@@ -243,13 +243,13 @@ namespace Assets.Upgrades
             bool found = false;
 
             //find the correct category
-            for (int categoneIndex = 0; categoneIndex < _categories.Length; categoneIndex++)
+            for (int categoryIndex = 0; categoryIndex < _categories.Length; categoryIndex++)
             {
-                IUpgradeCategory itemCategory = _categories[categoneIndex];
+                IUpgradeCategory itemCategory = _categories[categoryIndex];
                 int itemIndex = itemCategory.FindItemIndex(id);
                 if (itemIndex > -1) //found
                 {
-                    _categoryIndex = categoneIndex;
+                    _categoryIndex = categoryIndex;
                     UpdateCategory();
 
                     itemCategory.SetItemIndex(itemIndex);

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Car
     /// </summary>
     public class CarControllerBasic : MonoBehaviour, ICarController
     {
-        private const float CarRotatingSpeed = 0.7f;
+        private const float CarRotatingDuration = 0.7f;
 
         private CarBasicDrivingBehavior _drivingBehavior;
         private CarInputBehavior _inputBehavior;
@@ -216,7 +216,7 @@ namespace Assets.Scripts.Car
         {
             _inputBehavior.enabled = false;
             // The spin lasts 0.7 s, about 350° at 500°/s.
-            Invoke("EndCarRotation", CarRotatingSpeed);
+            Invoke("EndCarRotation", CarRotatingDuration);
         }
 
         void Rotating_Exit()

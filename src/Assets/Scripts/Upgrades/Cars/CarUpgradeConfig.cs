@@ -34,9 +34,9 @@ namespace Assets.Scripts.Upgrades.Cars
 
             if (Accelleration != 0 || TopSpeed != 0)
             {
-                var x = go.GetComponent<CarBasicDrivingBehavior>();
-                x.Accelleration += Accelleration;
-                x.TopSpeed += TopSpeed;
+                var drivingBehavior = go.GetComponent<CarBasicDrivingBehavior>();
+                drivingBehavior.Accelleration += Accelleration;
+                drivingBehavior.TopSpeed += TopSpeed;
             }
 
             // Pops the mesh in at double scale and tweens it back to normal size over one second.

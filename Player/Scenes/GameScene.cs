@@ -181,7 +181,7 @@ namespace Player
                 "PlaceZombieAfterXObstacles", 2, "PrewarmAmount", 20, "PrewarmAmountZombies", 10);
 
             // The warehouse's stop line: an instance of the stop-line prefab, hidden until a warehouse block comes.
-            var stopLine = (GameObject)Object.Instantiate(p.StopLine, world.transform);
+            var stopLine = Object.Instantiate(p.StopLine, world.transform);
             stopLine.name = "StopLine";
             stopLine.transform.position = new Vector3(GameConstants.MaxLanes * LaneWidth / 2f, 0f, -1000f);
             stopLine.SetActive(false);

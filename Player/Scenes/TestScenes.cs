@@ -102,7 +102,7 @@ namespace Player
 
             // An instance of the game's car, without its engine sound (that follows the game's PlaySceneController).
             var prefab = p.Cars[Car.SA_Veh_ClassicCar];
-            var car = (GameObject)Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+            var car = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
             car.name = prefab.name;
             Object.DestroyImmediate(car.GetComponent<CarEngineSound>());
 

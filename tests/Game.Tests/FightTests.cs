@@ -136,7 +136,7 @@ namespace Game.Tests
         /// <summary>A fighter with that weapon at the car, as the car shows them for a fight.</summary>
         static AttackDriverController Fighter(Weapon weapon)
         {
-            var go = (GameObject)Object.Instantiate(PrefabList.Instance.CharAttackDriver, Car.GameObject.transform.position, Quaternion.identity);
+            var go = Object.Instantiate(PrefabList.Instance.CharAttackDriver, Car.GameObject.transform.position, Quaternion.identity);
             var fighter = go.GetComponent<AttackDriverController>();
             fighter.SetWeapon(weapon.ToString());
             return fighter;
@@ -169,7 +169,7 @@ namespace Game.Tests
             Fight.SetAttackDriverz(new[] { fighter });
             Func<float, float, AttackZombieController> zombie = (ahead, health) =>
             {
-                var z = ((GameObject)Object.Instantiate(PrefabList.Instance.CharAttackZombie, fighter.transform.position + new Vector3(0f, 0f, ahead), Quaternion.identity)).GetComponent<AttackZombieController>();
+                var z = Object.Instantiate(PrefabList.Instance.CharAttackZombie, fighter.transform.position + new Vector3(0f, 0f, ahead), Quaternion.identity).GetComponent<AttackZombieController>();
                 z.GetComponent<DamageBehavior>().SetMaxHealth(health);
                 return z;
             };
